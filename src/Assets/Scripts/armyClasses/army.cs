@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace armyClasses
+{
+	public static class army
+    {
+		public static armyUnitMapObject map { get; set; }
+    }
+}

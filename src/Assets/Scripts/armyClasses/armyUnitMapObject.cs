@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace armyClasses
+{
+	public class armyUnitMapObject
+	{
+		public List<GameObject> unit { get; set; }
+	}
+}

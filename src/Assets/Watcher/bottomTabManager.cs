@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.UI;
+using TMPro;
+using watcherClasses;
+
+public class bottomTabManager : MonoBehaviour
+{
+    public GameObject mailOverride;
+}
