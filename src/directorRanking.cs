@@ -2,8 +2,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using GameSparks.Api.Messages;
-using GameSparks.Core;
 
 public class directorRanking : MonoBehaviour
 {

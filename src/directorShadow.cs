@@ -1,6 +1,4 @@
 using UnityEngine;
-using GameSparks.Api.Messages;
-using GameSparks.Core;
 
 
 public class directorShadow : MonoBehaviour {

@@ -1,9 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using GameSparks.Api.Messages;
-using GameSparks.Core;
 using System;
-using SimpleJSON;
 using watcherClasses;
 using TMPro;
 

@@ -5,9 +5,6 @@ using Newtonsoft.Json.Linq;
 using System;
 
 using TMPro;
-using GameSparks;
-using GameSparks.Api;
-using GameSparks.Core;
 
 public class directorSmallFrame : MonoBehaviour {
 

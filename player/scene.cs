@@ -1,0 +1,437 @@
+// The part of the Unity scene: its objects, the prefabs that layoutManager and the directors spawn, and what
+// the Inspector wires (fields, sliders, buttons). Read off the scripts; the tests build the same scene.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using TMPro;
+using UnityEditor.Events;
+using UnityEngine;
+using UnityEngine.UI;
+using watcherClasses;
+
+public static class scene
+{
+	// what each object is made of: T TextMeshProUGUI, X Text, I Image, B Button (with its Image and talkToServer),
+	// F InputField, P TMP_InputField, S Slider with sliderController (Q: moved by adjust_spirit_value,
+	// U: adjust_music_volume, V: adjust_sound_volume), D directorSimpleContent, M messageFrameMover,
+	// R directorMessageRow, W directorContentRLRow, L LayoutElement, C ScrollRect, Y destroyer, Z recycleGameObject;
+	// other words are classes; @name is a row's spec
+	static readonly string[] fieldTable = {
+		"armyManager: melee1=@cell melee2=@cell melee3=@cell melee4=@cell ranged1=@cell ranged2=@cell ranged3=@cell ranged4=@cell special1=@cell special2=@cell special3=@cell special4=@cell icon=I title=T",
+		"battleManager: general_bottom=D general_top=D",
+		"chatManager: button=B button2=B button3=B color_overlay=I frame_tile=I icon=I input_field=FP text=T text2=T text3=T text4=T text5=T text6=T",
+		"directorChampionInventory: champion_icon=I slot_1_image=ID slot_2_image=ID slot_3_image=ID slot_4_image=ID slot_5_image=ID slot_6_image=ID slot_7_image=ID slot_8_image=ID",
+		"directorChampionProfile: frame_icon=I",
+		"directorChatFrame: chat_box_text=T",
+		"directorContentFrame: disabled_shadow=I frame_bottom=I frame_button_1=B frame_button_2=B frame_button_3=B frame_button_text_1=T frame_button_text_2=T frame_button_text_3=T frame_icon=I frame_icon2=I frame_icon3=I frame_text=TX frame_text2=TX frame_text3=TX frame_text4=TX frame_text5=T frame_text6=T frame_text7=T frame_text8=T frame_text9=T frame_tile=I frame_title=T frame_top=I icon_border=I input_field=DF input_field2=DFT input_field3=DF input_field4=DF progress_bar=I shadow=I slider=S",
+		"directorContentHead: head_frame_icon=I head_frame_text=TX progress_bar=I progress_bar2=I progress_bar3=I text1_1=T text1_2=T text1_3=T text1_4=T text1_5=T text1_6=T text2_1=T text2_2=T text2_3=T text2_4=T text2_5=T text2_6=T",
+		"directorContentRL: button1=B button1_text=T button2=B button2_text=T button3=B button3_text=T button4=B button5=B frame_tile=I icon=ID icon2=ID icon3=ID icon4=ID icon5=ID icon6=D icon7=D icon8=D input=FP progress_bar=I progress_bar2=I progress_bar3=I slider=S text=TX text2=T text3=T text4=T title=T",
+		"directorContentRLRow: row_icon=B row_shadow=I row_text=T row_text2=T row_text3=T",
+		"directorHomeStats: stats_c1_1=T stats_c1_2=T stats_c1_3=T stats_c1_4=T stats_c1_5=T stats_c1_6=T stats_c2_1=T stats_c2_2=T stats_c2_3=T stats_c2_4=T stats_c2_5=T stats_c2_6=T stats_c3_1=T stats_c3_2=T stats_c3_3=T stats_c3_4=T stats_c3_5=T stats_c3_6=T stats_icon=I",
+		"directorInitial: button_1=B button_2=B button_back=B frame_icon=I input_field=F input_field2=F text1=T text2=T text3=T text4=T text5=T title=T",
+		"directorInitialCreateKingdom: button_1=B button_back=B enter_kingdom_name=T frame_icon=I input_field=F title=T",
+		"directorInitialMessageRed: text=T",
+		"directorInitialSelectRace: button_1=B button_2=B button_3=B button_4=B button_5=B button_6=B button_back=B frame_icon=I race_1=T race_2=T race_3=T race_4=T race_5=T race_6=T title=T",
+		"directorMessageRow: button=B button_text=T frame_icon=I frame_icon2=I frame_text=LT frame_text2=T shadow=I",
+		"directorPaging: arrow_left=B arrow_right=B",
+		"directorPopupMessage: input=F msg_bottom=IT msg_button=B msg_button_optional=B msg_button_optional_text=T msg_button_text=T msg_tile=I msg_title=T msg_top=I scrollRect=C",
+		"directorRanking: alliance_name=T button_alliance=B button_kingdom1=B button_kingdom2=B colorOverlay=I icon=I kingdom_name=T land=T land_txt=T members=T members_txt=T position=T text_3=T text_4=T",
+		"directorSimpleContent: buttonObject=B buttonObject2=B iconObject=I iconObject2=IM iconObject3=M iconObject4=M iconObject5=M textObject=T textObject2=IT textObject3=T textObject4=T",
+		"directorSmallFrame: button1=B button1_text=T button2=B button2_text=T button3=B button4=B button4_text=T button5=B button5_text=T button6=B button6_text=T icon=I icon2=I icon3=I small_frame_text=TX small_frame_tile=I text1=TX text2=T text3=T text4=TX text5=TX text6=T text7=T text8=T",
+		"directorTopBar: button_1=B button_2=B button_3=B button_4=B button_5=B tab_text_1=T tab_text_2=T tab_text_3=T tab_text_4=T tab_text_5=T",
+		"directorTopResourceBar: champion_icon=I champion_spirit=I food=T gold=T mana=T stone=T turns=T champion_level=T",
+		"sliderController: hover_bg=I hover_text=T input_field=F text1=T text2=T text3=T text4=T",
+		"soundController: sliderMusic=U sliderSounds=V",
+	};
+
+	// layoutManager.prefabs by id: holder and components, rows=... for the director's own prefabs array,
+	// child.field=field for a child's field that the Inspector points at another field's object; after the colon,
+	// the fields its methods use (Class.field where two scripts have one), each a child; rows and children get one
+	// for every field
+	static readonly string[] prefabTable = {
+		"0 Y directorTopBar",
+		"18 Y directorTopBar",
+		"27 Y directorTopBar",
+		"31 Y directorTopBar",
+		"34 Y directorTopBar",
+		"35 Y directorTopBar",
+		"53 Y directorTopBar",
+		"100 Y directorTopBar",
+		"102 Y directorTopBar",
+		"13 Y directorTopResourceBar: champion_icon champion_spirit food gold mana stone topLock turns",
+		"17 Y B",
+		"61 Y T",
+		"1 Z directorChatFrame: chat_box_text",
+		"2 Y directorContentFrame: frame_button_1 frame_button_text_1 frame_icon frame_text frame_tile frame_title",
+		"4 Z directorSmallFrame: button1 small_frame_text small_frame_tile",
+		"5 Z directorSmallFrame rows=icon: button1 small_frame_tile",
+		"6 Z directorSmallFrame: button1 small_frame_text",
+		"8 Z directorHomeStats: stats_c1_1 stats_c1_2 stats_c1_3 stats_c1_4 stats_c1_5 stats_c1_6 stats_c2_1 stats_c2_2 stats_c2_3 stats_c2_4 stats_c2_5 stats_c2_6 stats_c3_1 stats_c3_2 stats_c3_3 stats_c3_4 stats_c3_5 stats_c3_6 stats_icon",
+		"9 Z directorContentHead: head_frame_icon head_frame_text",
+		"10 Y",
+		"11 Y directorSmallFrame: button1 icon icon2 small_frame_text small_frame_tile text1",
+		"12 Y directorContentFrame slider.input_field=input_field slider.frame_button=frame_button_2: frame_button_2 frame_button_text_2 frame_icon frame_text frame_text2 frame_text3 frame_text4 frame_title input_field slider",
+		"16 Z directorContentRL: frame_tile text",
+		"19 Z directorContentFrame: frame_icon frame_text frame_text2 frame_text3 frame_title",
+		"20 Y",
+		"21 Y directorPopupMessage directorSimpleContent M: msg_bottom msg_button msg_button_text msg_title",
+		"116 Y directorPopupMessage directorSimpleContent M: buttonObject input msg_bottom msg_button msg_button_optional msg_button_text msg_title textObject textObject2 textObject3",
+		"22 Y directorInitialSelectRace M: button_1 button_2 button_3 button_4 button_5 button_6 button_back frame_icon race_1 race_2 race_3 race_4 race_5 race_6 title",
+		"23 Y directorInitialSelectRace M: button_1 button_2 button_3 button_4 button_5 button_6 button_back frame_icon race_1 race_2 race_3 race_4 race_5 race_6 title",
+		"24 Y directorInitialCreateKingdom M: button_1 button_back enter_kingdom_name frame_icon input_field title",
+		"25 Y directorInitialMessageRed: text",
+		"28 Y directorInitialMessageRed: text",
+		"26 Y T",
+		"29 Z directorChampionInventory: champion_icon",
+		"30 Z directorContentRL rows=rl: row_icon",
+		"32 Z directorContentHead: text1_1 text1_2 text1_3 text1_4 text1_5 text1_6 text2_1 text2_2 text2_3 text2_4 text2_5 text2_6",
+		"33 Y directorPaging: arrow_left arrow_right",
+		"36 Z directorContentRL: icon icon2 progress_bar progress_bar2 text text2",
+		"37 Y directorRanking: alliance_name button_alliance button_kingdom1 button_kingdom2 colorOverlay icon kingdom_name land land_txt position",
+		"38 Z directorContentRL rows=rl,rl,rl,rl: button1 button1_text button2 button2_text frame_tile parent_object text title",
+		"40 Y directorPopupMessage M rows=msg: msg_button msg_button_optional msg_button_optional_text msg_row_panel msg_tile",
+		"41 Y directorPopupMessage M rows=" + popupRows + ": input msg_bottom msg_button msg_button_optional msg_button_optional_text msg_tile msg_title msg_top",
+		"42 Z directorContentRL: frame_tile text",
+		"43 Y directorContentRL: button1 button1_text button2 button2_text text",
+		"44 Y directorSmallFrame: icon small_frame_text small_frame_tile text2",
+		"45 Z directorContentHead: head_frame_icon head_frame_text progress_bar progress_bar2 progress_bar3 text1_1 text1_2 text1_3 text1_4 text1_5 text1_6 text2_1 text2_2 text2_3 text2_4 text2_5 text2_6",
+		"46 Z directorContentRL: frame_tile text",
+		"47 Y D: buttonObject textObject",
+		"48 Y directorSmallFrame: button1 button2 button3 button4 button4_text button5 button5_text button6 button6_text icon icon2 text1 text2 text3 text4 text5 text6",
+		"49 Z directorContentHead: text1_1 text1_2 text1_3 text1_4 text1_5 text1_6 text2_1 text2_2 text2_3 text2_4 text2_5 text2_6",
+		"50 Z directorContentFrame: frame_button_2 frame_icon2 frame_text frame_text2 frame_text3 frame_title input_field",
+		"51 Y directorContentRL: icon icon2 icon3 icon4 icon5 icon6 icon7 icon8 textObject textObject2",
+		"52 Y directorContentFrame: disabled_shadow frame_bottom frame_button_1 frame_button_2 frame_button_text_1 frame_icon frame_icon2 frame_text frame_text2 frame_text3 frame_text4 frame_tile frame_title frame_top icon_border progress_bar progress_bar_parent shadow",
+		"83 Y directorContentFrame: disabled_shadow frame_bottom frame_button_1 frame_button_2 frame_button_text_1 frame_icon frame_icon2 frame_text frame_text2 frame_text3 frame_text4 frame_tile frame_title frame_top icon_border progress_bar progress_bar_parent shadow",
+		"54 Y directorContentFrame rows=tmp slider.input_field=input_field slider.frame_button=frame_button_2: disabled_shadow frame_button_2 frame_button_text_2 frame_icon frame_icon2 frame_icon3 frame_text frame_text2 frame_text3 frame_text4 frame_text5 frame_text6 frame_text7 frame_text8 frame_tile frame_title input_field slider",
+		"125 Y directorContentFrame rows=tmp slider.input_field=input_field slider.frame_button=frame_button_2: disabled_shadow frame_button_1 frame_button_2 frame_button_text_1 frame_button_text_2 frame_icon frame_icon2 frame_icon3 frame_text frame_text2 frame_text3 frame_text4 frame_text5 frame_text6 frame_text7 frame_text8 frame_tile frame_title input_field slider",
+		"55 Z armyClasses.armyManager: buttonObject icon iconObject iconObject2 iconObject3 melee1 melee2 melee3 melee4 ranged1 ranged2 ranged3 ranged4 special1 special2 special3 special4 textObject",
+		"56 Z directorContentFrame rows=text slider.input_field=input_field slider.frame_button=frame_button_1: frame_button_1 frame_button_2 frame_icon frame_icon2 frame_icon3 frame_text4 frame_text5 frame_text6 frame_text7 frame_title input_field input_field2 slider",
+		"57 Y",
+		"58 Y directorSmallFrame: button1 button1_text button2 button3 icon small_frame_text",
+		"59 Y directorContentRL: button1 button1_text button2 button2_text text",
+		"60 Z directorContentHead: head_frame_icon text1_1 text1_2 text1_3 text1_4 text1_5 text1_6 text2_1 text2_2 text2_3 text2_4 text2_5 text2_6",
+		"62 Y chatManager directorSmallFrame: button input_field",
+		"106 Y chatManager directorSmallFrame: button input_field",
+		"63 Y chatManager directorSmallFrame: button button1 button2 button3 button4 button5 color_overlay frame_tile icon text1 text2 text3 text4 text5 text6",
+		"64 Z directorContentFrame: frame_button_1 frame_button_2 frame_button_3 frame_button_text_1 frame_button_text_2 frame_button_text_3 frame_text frame_text2 frame_text3 frame_text4 frame_text5 frame_title input_field input_field2 input_field3 input_field4",
+		"65 Y directorContentRL: button1 button2 button3 button4 button5 icon icon2 icon3 icon4 icon5 shadow1 shadow2 shadow3 shadow4 shadow5",
+		"66 Y directorContentFrame: disabled_shadow frame_button_1 frame_button_text_1 frame_icon frame_text frame_text2 frame_text3 frame_text4 frame_text5 frame_text6 frame_tile frame_title",
+		"67 Z directorContentRL rows=spell: frame_tile icon",
+		"68 Z directorContentFrame rows=msg,icon: frame_text frame_text2 frame_tile frame_title shadow",
+		"69 Z directorContentFrame rows=msg,icon: disabled_shadow frame_text frame_text2 frame_text3 frame_text4 frame_text5 frame_text6 frame_text7 frame_text8 frame_text9 frame_tile frame_title shadow",
+		"70 Y",
+		"73 Y",
+		"75 Y",
+		"77 Y",
+		"95 Y",
+		"71 Z directorSmallFrame rows=msg: button1 frame_text frame_text2 icon small_frame_tile text1 text2",
+		"72 Z directorContentRL: button1 button1_text button2_text icon progress_bar progress_bar2 progress_bar3 text text2 title",
+		"74 Y directorRanking: alliance_name button_kingdom1 button_kingdom2 colorOverlay icon land land_txt members members_txt position text_3 text_4",
+		"76 Y directorContentRL: button1 button1_text button2 icon text",
+		"78 Z directorContentRL: icon text",
+		"79 Z directorContentRL: icon icon2 text text2 title",
+		"80 Z directorContentRL rows=rl,rl,rl: button1 button1_text button2 button2_text button3 button3_text frame_tile parent_object progress_bar row_icon row_shadow row_text row_text2 row_text3 text text2 text3 text4 title",
+		"81 Y directorSmallFrame: button1 button2 button3 button4 button4_text button5 button5_text button6 button6_text icon icon2 icon3 text1 text2 text3 text4 text5 text6",
+		"82 Y directorSmallFrame: button1 button1_text button2 button2_text",
+		"84 Z directorContentFrame: frame_button_1 frame_text frame_text2 frame_text3 frame_text4 frame_text5 frame_title",
+		"85 Z directorContentFrame: frame_text frame_text2 frame_text3 frame_text4 frame_title iconObject iconObject2 input_field input_field2 input_field3 input_field4 textObject textObject2",
+		"86 Y directorContentRL: button1 button2 button3 button4",
+		"87 Y directorSmallFrame: button1 button2 button3 button4 text1 text2 text3 text4",
+		"88 Z directorContentFrame slider.input_field=input_field slider.frame_button=frame_button_2: frame_button_2 frame_button_text_2 frame_icon frame_text3 frame_text4 frame_title input_field input_field2 slider",
+		"89 Y directorSmallFrame: text1 text2",
+		"90 Y directorSmallFrame: button1 button1_text text1 text2 text3",
+		"91 Y directorSmallFrame: icon text1 text2",
+		"92 Z directorContentFrame: frame_button_2 frame_button_text_2 frame_text frame_title",
+		"93 Z directorContentFrame rows=target: button buttonObject buttonObject2 frame_text frame_tile frame_title textObject textObject2 textObject3 textObject4",
+		"94 Z directorContentFrame soundController: frame_text frame_text2 frame_title sliderMusic sliderSounds",
+		"96 Y directorContentFrame: frame_button_1 frame_button_text_1 frame_icon frame_text frame_text2 frame_title",
+		"97 Y chatManager directorSmallFrame: chatManager.button chatManager.button2 chatManager.button3 chatManager.color_overlay chatManager.frame_tile chatManager.icon chatManager.text chatManager.text2 chatManager.text3 chatManager.text4 chatManager.text5 chatManager.text6",
+		"98 Y chatManager directorSmallFrame: chatManager.button chatManager.button2 chatManager.button3 chatManager.color_overlay chatManager.frame_tile chatManager.icon chatManager.text chatManager.text2 chatManager.text3 chatManager.text4 chatManager.text5 chatManager.text6",
+		"99 Z directorSmallFrame: button1 icon icon2 small_frame_text text1",
+		"101 Z directorChampionInventory: buttonObject iconObject2 slot_1_image slot_2_image slot_3_image slot_4_image slot_5_image",
+		"103 Z directorSmallFrame: button1 button1_text button2 button2_text icon icon2 text1 text2",
+		"104 Y directorInitial M: button_1 button_2 button_back input_field input_field2 text1 text2 text3 text4 text5 title",
+		"105 Z directorSmallFrame: button1 icon icon2 icon3 text1 text2 text3 text4 text5 text6",
+		"107 Y directorContentRL: frame_tile icon text title",
+		"108 Y directorContentRL: button1 button1_text button2 button2_text button3 button3_text",
+		"109 Z directorContentRL slider.input_field=input slider.frame_button=button3: button1 button1_text button2 button2_text button3 button3_text frame_tile icon icon2 icon3 icon4 input slider text text2 text3 text4 title",
+		"110 Y directorContentFrame: frame_button_1 frame_button_2 frame_button_text_1 frame_button_text_2 frame_icon frame_text frame_text2 frame_text3 frame_title",
+		"111 Z directorContentRL: button1 button1_text icon text",
+		"112 Z directorContentRL: button1 button1_text icon",
+		"113 Y",
+		"114 Y",
+		"115 Y D: buttonObject buttonObject2 iconObject iconObject2 iconObject3 iconObject4 iconObject5 textObject textObject2",
+		"117 Z directorContentRL: button1 icon text",
+		"118 Z directorContentFrame rows=simple: buttonObject buttonObject2 frame_tile frame_title textObject textObject2 textObject3",
+		"119 Y directorContentFrame: frame_button_1 frame_button_text_1 frame_icon frame_text frame_text2 frame_title",
+		"120 Y directorPopupMessage directorSimpleContent M rows=simple,simple: msg_title scrollRect textObject textObject2 textObject3",
+		"121 Y directorContentFrame: frame_button_1 frame_button_2 frame_button_text_1 frame_button_text_2 frame_icon frame_text frame_text2 frame_text3 frame_text4 frame_title input_field",
+		"122 Y directorContentRL: button1 icon text title",
+		"123 Y directorContentFrame: frame_bottom frame_button_1 frame_button_text_1 frame_icon frame_text frame_tile frame_title frame_top icon_border progress_bar",
+		"124 Y directorContentRL: button1 button1_text input text",
+		"126 Y directorSmallFrame: button1 button2 button3 icon icon2 icon3 text1 text2 text3 text4 text5 text6 text7 text8",
+	};
+	// directorPopupMessage.prefabs 0..26 (20 unused): GenericMessageRow, LargeText, ButtonPrefab, title, unit row,
+	// UnitPanel, SliderSpirits, BannerPanel, WarProgress, ProgressPanel, panel text, ResultsPanel, ResultsRow,
+	// RowLargeIcons, ResultsRowDescriptive, unit background, SpecialOfferRow, button box, SliderUnits, IconHolder,
+	// -, UnitDetailBG, DetailedUnitPanel, EventOrBattlePanel, GenericRectangleButtonPrefab, GreyPanel, WhiteRectangleButtonPrefab
+	const string popupRows = "msg,tmp,button,tmp,unit,row,spirits,image,row,panel,panelText,simple,msg,msg,tmp,row,row,plain,spirits,iconHolder,plain,iconHolder,plain,row,simple,row,simple";
+	static readonly Dictionary<string, string> rowTable = new Dictionary<string, string> {
+		["plain"] = "Y", ["icon"] = "Y I", ["image"] = "Y I", ["tmp"] = "Y T", ["text"] = "Y X", ["rl"] = "W I",
+		["spell"] = "R I", ["msg"] = "R L", ["row"] = "Y R", ["button"] = "Y B R", ["simple"] = "Y D", ["iconHolder"] = "Y I D",
+		["target"] = "Y D R", ["panel"] = "Y R C", ["panelText"] = "Y R T L", ["spirits"] = "Y Q",
+		["unit"] = "Z directorContentFrame rows=tmp", ["note"] = "Y T M",
+		["score"] = "Y D buttonObject=BD buttonObject2=BD", ["cell"] = "D iconObject3=DM", ["unitCell"] = "Y D", ["effect"] = "Y I directorShadow Renderer",
+	};
+
+	// the tab bars' labels, as the prefabs hold them
+	static readonly Dictionary<int, string> tabLabels = new Dictionary<int, string> {
+		[0] = "Messages|Events|Temple|Settings|Help", [18] = "Kingdom|Army|Manage|Castle|Magic",
+		[27] = "Champion|Inventory|Actions|Council|", [31] = "World|World events|Quests||",
+		[34] = "Alliance|Members|Bastion|Tower|War", [35] = "Economy|Military|Magic|Champion|",
+		[53] = "Economy|Military|Defence|Magic|Special", [100] = "Ranking|Kingdom|Messages||", [102] = "Kingdoms|Alliances|Land||",
+	};
+
+	static readonly Dictionary<string, string> fields = new Dictionary<string, string>();
+	static readonly Dictionary<string, GameObject> rows = new Dictionary<string, GameObject>();
+	static GameObject assets;
+
+	// the scene as Unity loads it; the watcher asks the server for the first page when it starts
+	public static void build(string server)
+	{
+		Engine.reset();
+		act.Map = new JNMapObject();
+		vault.data = new vault();
+		rows.Clear();
+		if (fields.Count == 0)
+			foreach (string line in fieldTable)
+			{
+				string[] words = line.Split(' ');
+				foreach (string word in words.Skip(1)) fields[words[0].TrimEnd(':') + "." + word.Split('=')[0]] = word.Split('=')[1];
+			}
+		Engine.load(() => load(server));
+	}
+
+	static void load(string server)
+	{
+		assets = new GameObject("assets");
+		Engine.asset(assets);
+
+		GameObject uiCanvas = make("uiCanvas", "", null);
+		GameObject canvas = make("canvas", "", null);
+		GameObject mainBg = make("go_main_bg", "I", canvas);
+		GameObject title = make("go_title", "T", canvas);
+		GameObject scrollView = make("scrollView", "C", canvas);
+		GameObject scrollContent = make("scrollContent", "", scrollView);
+		GameObject defaultCanvas = make("defaultCanvas", "", scrollContent);
+		GameObject bottomTab = make("bottomTab", "bottomTabManager", canvas);
+		GameObject bottomChat = make("bottom_tab_chat", "T", bottomTab);
+		GameObject bottomLock = make("bottomLock", "I", bottomTab);
+		bottomLock.SetActive(false);
+		GameObject loading = make("loadingIndicator", "I", uiCanvas);
+		GameObject debug = make("debugButton", "B", uiCanvas);
+		debug.SetActive(false);
+		GameObject music = make("music", "AudioSource", null);
+		GameObject sounds = make("sounds", "AudioSource", null);
+		GameObject soundManager = make("soundManager", "", null);
+		soundManager.AddComponent<soundController>();
+
+		vault.data.bottomTab = bottomTab;
+		vault.data.loadingIndicator = loading;
+		vault.data.debugButton = debug;
+		vault.data.music = music;
+		vault.data.sounds = sounds;
+		vault.data.soundManager = soundManager;
+		mainBg.GetComponent<Image>().sprite = Resources.Load<Sprite>("images/background/main_bg");
+		loading.GetComponent<Image>().sprite = Resources.Load<Sprite>("images/interface/loading");
+		bottomLock.GetComponent<Image>().sprite = Resources.Load<Sprite>("images/interface/lock");
+		var sound = soundManager.GetComponent<soundController>();
+		sound.soundSource = sounds.GetComponent<AudioSource>();
+		sound.MusicSources = music;
+		sound.sound = Enumerable.Range(0, 10).Select(i => new AudioClip { name = "sounds/sound_" + i }).ToArray();
+		sound.defaultSetting = new UnityEngine.Audio.AudioMixerSnapshot { name = "default" };
+		sound.bgSilent = new UnityEngine.Audio.AudioMixerSnapshot { name = "bgSilent" };
+		sound.soundMuted = new UnityEngine.Audio.AudioMixerSnapshot { name = "soundMuted" };
+
+		GameObject battleCanvas = make("battleCanvas", "battleClasses.battleManager effectsManager", null);
+		var battle = battleCanvas.GetComponent<battleClasses.battleManager>();
+		var effects = battleCanvas.GetComponent<effectsManager>();
+		battle.prefabs = new[] { row("unitCell"), row("score"), row("image"), null, null, row("image") };
+		battle.effects = new[] { row("effect"), row("effect") };
+		battle.uiCanvas = uiCanvas;
+		battle.battleCanvas = battleCanvas;
+		effects.prefabs = new[] { row("effect"), row("effect") };
+		effects.MagicEffects = new[] { row("effect"), row("effect") };
+		effects.defaultCanvas = battleCanvas;
+
+		GameObject watcher = make("watcher", "watcherClasses.talkToServer layoutManager MyIAPManager", null);
+		var layout = watcher.GetComponent<layoutManager>();
+		watcher.GetComponent<talkToServer>().server = server;
+		vault.data.watcherObject = watcher;
+		layout.defaultCanvas = defaultCanvas;
+		layout.battleCanvas = battleCanvas;
+		layout.uiCanvas = uiCanvas;
+		layout.scrollView = scrollView;
+		layout.scrollContent = scrollContent;
+		layout.bottomLock = bottomLock;
+		layout.bottom_tab_chat = bottomChat;
+		layout.go_title = title;
+		layout.go_main_bg = mainBg;
+		layout.skill = effects.MagicEffects[0];
+
+		layout.prefabs = new GameObject[127];
+		foreach (string line in prefabTable)
+		{
+			int id = int.Parse(line.Split(' ')[0]);
+			layout.prefabs[id] = prefab("prefab " + id, line.Substring(line.IndexOf(' ') + 1));
+		}
+		foreach (var tabs in tabLabels)
+		{
+			var bar = layout.prefabs[tabs.Key].GetComponent<directorTopBar>();
+			string[] labels = tabs.Value.Split('|');
+			GameObject[] texts = { bar.tab_text_1, bar.tab_text_2, bar.tab_text_3, bar.tab_text_4, bar.tab_text_5 };
+			for (int i = 0; i < 5; i++) texts[i].GetComponent<TextMeshProUGUI>().text = labels[i];
+		}
+		battle.prefabs[3] = layout.prefabs[17];
+		battle.prefabs[4] = layout.prefabs[41];
+		foreach (GameObject p in layout.prefabs.Where(p => p != null))
+		{
+			if (p.GetComponent<directorPopupMessage>() is directorPopupMessage popup) popup.battle_canvas = battleCanvas;
+			if (p.GetComponent<chatManager>() is chatManager chat) wire_chat(chat, uiCanvas);
+		}
+
+		GameObject camera = make("camera", "Camera watcherClasses.talkToServer cameraController cameraMover", null);
+		battleCanvas.SetActive(false);
+	}
+
+	// the chat frame's send button and input; a long press copies a chat text or pastes into the input
+	static void wire_chat(chatManager chat, GameObject uiCanvas)
+	{
+		if (chat.input_field != null)
+		{
+			UnityEventTools.AddPersistentListener(chat.button.GetComponent<Button>().onClick, chat.send_chat_message);
+			UnityEventTools.AddVoidPersistentListener(chat.input_field.GetComponent<InputField>().onValueChanged, chat.prep_input);
+		}
+		foreach (GameObject target in new[] { chat.text4, chat.input_field }.Where(t => t != null))
+		{
+			var clip = target.AddComponent<clipboardManager>();
+			clip.prefabs = new[] { row("note") };
+			clip.parent = uiCanvas;
+			clip.text1 = target;
+			clip.input = target == chat.input_field;
+		}
+	}
+
+	static GameObject row(string kind)
+	{
+		if (rows.ContainsKey(kind)) return rows[kind];
+		rows[kind] = prefab("row " + kind, rowTable[kind]);
+		if (rows[kind].GetComponent<Renderer>() is Renderer r) r.materials = new[] { new Material { name = "effect" } };
+		return rows[kind];
+	}
+
+	// a prefab asset: spec words are holder and components, rows=... its director's prefabs, child.field=field links
+	static GameObject prefab(string name, string line)
+	{
+		string spec = line.Split(':')[0];
+		var links = spec.Split(' ').Where(w => w.Contains('.') && w.Contains('=')).ToList();
+		List<string> only = line.Contains(':') ? line.Split(':')[1].Split(' ', StringSplitOptions.RemoveEmptyEntries).ToList() : null;
+		GameObject p = make(name, spec, assets, 0, links.Select(l => l.Split('=')[0]).ToList(), only);
+		foreach (string word in spec.Split(' ').Where(w => w.StartsWith("rows=")))
+			foreach (Component c in p.GetComponents<Component>())
+				if (c.GetType().GetField("prefabs") is FieldInfo f) f.SetValue(c, word.Substring(5).Split(',').Select(row).ToArray());
+		foreach (string link in links)
+		{
+			string[] parts = link.Split('=', '.');
+			GameObject child = child_field(p, parts[0]);
+			foreach (Component c in child.GetComponents<Component>())
+				if (c.GetType().GetField(parts[1]) is FieldInfo f) f.SetValue(c, child_field(p, parts[2]));
+		}
+		foreach (sliderController slider in p.GetComponentsInChildren<sliderController>())
+			if (slider.input_field?.GetComponent<InputField>() is InputField input)
+				UnityEventTools.AddPersistentListener<string>(input.onEndEdit, slider.update_from_input);
+		return p;
+	}
+
+	static GameObject child_field(GameObject p, string field)
+	{
+		foreach (Component c in p.GetComponents<Component>())
+			if (c.GetType().GetField(field)?.GetValue(c) is GameObject go) return go;
+		throw new ArgumentException(p.name + " has no " + field);
+	}
+
+	// fields that the scene or the running code sets, not children of their own
+	static readonly string[] notChildren = { "layoutManager.", "battleManager.", "effectsManager.defaultCanvas", "directorPopupMessage.battle_canvas",
+		"directorPopupMessage.progress_bar", "directorPopupMessage.msg_panel", "soundController.MusicSources", "sliderController.input_field" };
+
+	// an object with the components its spec names and a child for every GameObject field of its scripts
+	static GameObject make(string name, string spec, GameObject parent, int depth = 0, List<string> skip = null, List<string> only = null)
+	{
+		var go = new GameObject(name);
+		if (parent != null) go.transform.SetParent(parent.transform);
+		if (spec.StartsWith("@")) spec = rowTable[spec.Substring(1)];
+		var overrides = new Dictionary<string, string>();
+		foreach (string word in spec.Split(' ', StringSplitOptions.RemoveEmptyEntries))
+		{
+			if (word.Contains('=')) overrides[word.Split('=')[0]] = word.Split('=')[1];
+			else if (word.Any(char.IsLower)) add(go, type(word));
+			else foreach (char code in word) add_code(go, code, depth);
+		}
+		foreach (Component c in go.GetComponents<Component>().Where(c => c.GetType().Assembly == typeof(layoutManager).Assembly))
+			foreach (FieldInfo f in c.GetType().GetFields().Where(f => f.FieldType == typeof(GameObject)))
+			{
+				string key = c.GetType().Name + "." + f.Name;
+				if (f.GetValue(c) != null || (skip != null && skip.Contains(f.Name)) || (only != null && !only.Contains(f.Name) && !only.Contains(key)) || (notChildren.Any(n => key.StartsWith(n)) && !key.StartsWith("battleManager.general"))) continue;
+				string code = overrides.TryGetValue(f.Name, out string o) ? o : fields.TryGetValue(key, out string t) ? t : "";
+				f.SetValue(c, make(f.Name, code, go, depth + 1, skip?.Where(s => s.StartsWith(f.Name + ".")).Select(s => s.Substring(f.Name.Length + 1)).ToList()));
+			}
+		return go;
+	}
+
+	static Type type(string name)
+	{
+		foreach (Type t in typeof(layoutManager).Assembly.GetTypes().Concat(typeof(GameObject).Assembly.GetTypes()))
+			if (t.Name == name || t.FullName == name) return t;
+		throw new ArgumentException("no class " + name);
+	}
+
+	static void add_code(GameObject go, char code, int depth)
+	{
+		if (depth >= 3 && "DRWSQ".IndexOf(code) >= 0) return;
+		switch (code)
+		{
+			case 'T': add(go, typeof(TextMeshProUGUI)); break;
+			case 'X': add(go, typeof(Text)); break;
+			case 'I': add(go, typeof(Image)); break;
+			case 'B': add(go, typeof(Image)); add(go, typeof(Button)); add(go, typeof(talkToServer)); break;
+			case 'F': add(go, typeof(InputField)); break;
+			case 'P': add(go, typeof(TMP_InputField)); break;
+			case 'D': add(go, typeof(directorSimpleContent)); break;
+			case 'M': add(go, typeof(messageFrameMover)); break;
+			case 'R': add(go, typeof(directorMessageRow)); break;
+			case 'W': add(go, typeof(directorContentRLRow)); break;
+			case 'L': add(go, typeof(LayoutElement)); break;
+			case 'C': add(go, typeof(ScrollRect)); break;
+			case 'Y': add(go, typeof(destroyer)); break;
+			case 'Z': add(go, typeof(recycleGameObject)); break;
+			default:
+				add(go, typeof(Slider));
+				var slider = (sliderController)add(go, typeof(sliderController));
+				var onSlide = go.GetComponent<Slider>().onValueChanged;
+				if (code == 'S') UnityEventTools.AddPersistentListener<float>(onSlide, slider.adjust_input_value);
+				if (code == 'Q') UnityEventTools.AddPersistentListener<float>(onSlide, slider.adjust_spirit_value);
+				if (code == 'U') UnityEventTools.AddPersistentListener<float>(onSlide, slider.adjust_music_volume);
+				if (code == 'V') UnityEventTools.AddPersistentListener<float>(onSlide, slider.adjust_sound_volume);
+				break;
+		}
+		if (go.GetComponent<Graphic>() is Graphic g && (code == 'T' || code == 'X')) g.rectTransform.sizeDelta = new Vector2(560, 30);
+	}
+
+	static Component add(GameObject go, Type type)
+	{
+		foreach (Component c in go.GetComponents<Component>()) if (c.GetType() == type) return c;
+		return go.AddComponent(type);
+	}
+}

@@ -1,0 +1,95 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using watcherClasses;
+using Xunit;
+using static game;
+
+public class start_tests
+{
+	[Fact]
+	public void home_screen_is_requested_and_shown_and_a_tab_leads_on()
+	{
+		using (var g = new game())
+		{
+			Assert.Equal("/index.php", g.server.requests.Single());
+			Assert.Equal("Kingdom of Ashford", text(g.layout.go_title));
+			var bar = vault.data.topBar.GetComponent<directorTopResourceBar>();
+			Assert.Equal("images/icons/champions/champion_human", sprite(bar.champion_icon));
+			Assert.Equal(0.64f, bar.champion_spirit.GetComponent<Image>().fillAmount, 3);
+			Assert.Equal(new[] { "12,450", "3,210", "980", "415", "27" }, new[] { bar.gold, bar.food, bar.stone, bar.mana, bar.turns }.Select(text));
+			Assert.False(vault.data.loadingIndicator.activeSelf);
+			Assert.Equal("+320", text(g.frame<directorHomeStats>(0).stats_c3_2));
+			Assert.Equal("Your castle", text(g.frame<directorContentFrame>(1).frame_title));
+			// below the top bar (86), the title (55) and the tabs (42), each frame 10 below the height its holder reports
+			float y = -(86 + 55 + 42 + 10);
+			foreach (GameObject frame in g.frames)
+			{
+				Assert.Equal(y, frame.transform.position.y);
+				int height = frame.GetComponent<recycleGameObject>()?.height ?? frame.GetComponent<destroyer>().height;
+				y -= height + 10;
+			}
+			Assert.Equal(4, g.frames.Count);
+
+			var tabs = g.layout.defaultCanvas.GetComponentsInChildren<directorTopBar>().Single();
+			g.click(tabs.button_1);
+			Assert.Equal("/messages.php", g.sent);
+			Assert.Equal("Messages", text(g.layout.go_title));
+			Assert.Equal("Inbox", text(g.frame<directorSmallFrame>(0).small_frame_text));
+		}
+	}
+
+	[Fact]
+	public void tab_links_fall_back_to_the_tab_sets_defaults_and_minus_one_hides_a_tab()
+	{
+		using (var g = new game("kingdom.php"))
+		{
+			var tabs = g.layout.defaultCanvas.GetComponentsInChildren<directorTopBar>().Single();
+			Assert.False(tabs.button_2.activeSelf);
+			Assert.False(tabs.tab_text_2.activeSelf);
+			g.click(tabs.button_1);
+			Assert.Equal("/mykingdom.php", g.sent);
+			tabs = g.layout.defaultCanvas.GetComponentsInChildren<directorTopBar>().Single();
+			g.click(tabs.button_3);
+			Assert.Equal("/castle.php?view=2", g.sent);
+			tabs = g.layout.defaultCanvas.GetComponentsInChildren<directorTopBar>().Single();
+			g.click(tabs.button_5);
+			Assert.Equal("/magic.php", g.sent);
+		}
+	}
+
+	[Fact]
+	public void a_recycled_frame_is_shut_down_on_the_next_page_and_reused_from_its_pool()
+	{
+		using (var g = new game())
+		{
+			GameObject stats = g.frames[0];
+			GameObject castle = g.frames[1];
+			var tabs = g.layout.defaultCanvas.GetComponentsInChildren<directorTopBar>().Single();
+			g.click(tabs.button_1);
+			Assert.False(stats.activeSelf);
+			Assert.Same(g.layout.defaultCanvas.transform, stats.transform.parent);
+			Assert.True(castle == null);
+			g.layout.gameObject.GetComponent<talkToServer>().downloadUrl("index.php");
+			Engine.settle();
+			Assert.Same(stats, g.frames[0]);
+			Assert.True(stats.activeSelf);
+			Assert.NotSame(castle, g.frames[1]);
+		}
+	}
+
+	[Fact]
+	public void a_request_to_a_server_that_is_down_is_logged_and_the_screen_stays()
+	{
+		using (var g = new game())
+		{
+			g.server.stop();
+			GameObject stats = g.frames[0];
+			g.click(g.frame<directorContentFrame>(1).frame_button_1);
+			Assert.Contains("[dbg Error] castle.php", g.log.ToString());
+			Assert.False(vault.data.loadingIndicator.activeSelf);
+			Assert.Equal("Kingdom of Ashford", text(g.layout.go_title));
+			Assert.Same(stats, g.frames[0]);
+		}
+	}
+}
