@@ -1,4 +1,4 @@
-// The start: builds the scene with talkToServer pointed at --server, then prints the screen after each typed command.
+// The start: builds the scene with talkToServer pointed at --server (first page --first), then prints the screen after each typed command.
 using System;
 using UnityEngine;
 
@@ -7,12 +7,14 @@ public static class Program
 	public static int Main(string[] args)
 	{
 		string server = "http://127.0.0.1:8080/";
+		string first = "index.php";
 		for (int i = 0; i + 1 < args.Length; i++)
 		{
 			if (args[i] == "--server") server = args[i + 1];
+			if (args[i] == "--first") first = args[i + 1];
 		}
 		if (!server.EndsWith("/")) server += "/";
-		scene.build(server);
+		scene.build(server, first);
 		Engine.settle();
 		Console.Write(Engine.screen());
 		string line;

@@ -24,7 +24,7 @@ public static class scene
 		"directorChampionInventory: champion_icon=I slot_1_image=ID slot_2_image=ID slot_3_image=ID slot_4_image=ID slot_5_image=ID slot_6_image=ID slot_7_image=ID slot_8_image=ID",
 		"directorChampionProfile: frame_icon=I",
 		"directorChatFrame: chat_box_text=T",
-		"directorContentFrame: disabled_shadow=I frame_bottom=I frame_button_1=B frame_button_2=B frame_button_3=B frame_button_text_1=T frame_button_text_2=T frame_button_text_3=T frame_icon=I frame_icon2=I frame_icon3=I frame_text=TX frame_text2=TX frame_text3=TX frame_text4=TX frame_text5=T frame_text6=T frame_text7=T frame_text8=T frame_text9=T frame_tile=I frame_title=T frame_top=I icon_border=I input_field=DF input_field2=DFT input_field3=DF input_field4=DF progress_bar=I shadow=I slider=S",
+		"directorContentFrame: disabled_shadow=I frame_bottom=I frame_button_1=B frame_button_2=B frame_button_3=B frame_button_text_1=T frame_button_text_2=T frame_button_text_3=T frame_icon=I frame_icon2=I frame_icon3=I frame_text=TX frame_text2=TX frame_text3=TX frame_text4=TX frame_text5=T frame_text6=T frame_text7=T frame_text8=T frame_text9=T frame_tile=I frame_title=T frame_top=I icon_border=I input_field=F input_field2=FT input_field3=F input_field4=F progress_bar=I shadow=I slider=S",
 		"directorContentHead: head_frame_icon=I head_frame_text=TX progress_bar=I progress_bar2=I progress_bar3=I text1_1=T text1_2=T text1_3=T text1_4=T text1_5=T text1_6=T text2_1=T text2_2=T text2_3=T text2_4=T text2_5=T text2_6=T",
 		"directorContentRL: button1=B button1_text=T button2=B button2_text=T button3=B button3_text=T button4=B button5=B frame_tile=I icon=ID icon2=ID icon3=ID icon4=ID icon5=ID icon6=D icon7=D icon8=D input=FP progress_bar=I progress_bar2=I progress_bar3=I slider=S text=TX text2=T text3=T text4=T title=T",
 		"directorContentRLRow: row_icon=B row_shadow=I row_text=T row_text2=T row_text3=T",
@@ -136,7 +136,7 @@ public static class scene
 		"81 Y directorSmallFrame: button1 button2 button3 button4 button4_text button5 button5_text button6 button6_text icon icon2 icon3 text1 text2 text3 text4 text5 text6",
 		"82 Y directorSmallFrame: button1 button1_text button2 button2_text",
 		"84 Z directorContentFrame: frame_button_1 frame_text frame_text2 frame_text3 frame_text4 frame_text5 frame_title",
-		"85 Z directorContentFrame: frame_text frame_text2 frame_text3 frame_text4 frame_title iconObject iconObject2 input_field input_field2 input_field3 input_field4 textObject textObject2",
+		"85 Z directorContentFrame input_field=D input_field2=D input_field3=D input_field4=D: frame_text frame_text2 frame_text3 frame_text4 frame_title iconObject iconObject2 input_field input_field2 input_field3 input_field4 textObject textObject2",
 		"86 Y directorContentRL: button1 button2 button3 button4",
 		"87 Y directorSmallFrame: button1 button2 button3 button4 text1 text2 text3 text4",
 		"88 Z directorContentFrame slider.input_field=input_field slider.frame_button=frame_button_2: frame_button_2 frame_button_text_2 frame_icon frame_text3 frame_text4 frame_title input_field input_field2 slider",
@@ -199,7 +199,7 @@ public static class scene
 	static GameObject assets;
 
 	// the scene as Unity loads it; the watcher asks the server for the first page when it starts
-	public static void build(string server)
+	public static void build(string server, string first = "index.php")
 	{
 		Engine.reset();
 		act.Map = new JNMapObject();
@@ -212,6 +212,7 @@ public static class scene
 				foreach (string word in words.Skip(1)) fields[words[0].TrimEnd(':') + "." + word.Split('=')[0]] = word.Split('=')[1];
 			}
 		Engine.load(() => load(server));
+		vault.data.watcherObject.GetComponent<talkToServer>().firstPage = first;
 	}
 
 	static void load(string server)

@@ -28,8 +28,7 @@ public class game : IDisposable
 		probe.Stop();
 		server.start(port, Path.Combine(AppContext.BaseDirectory, "data"));
 		Debug.output = log;
-		scene.build("http://127.0.0.1:" + port + "/");
-		vault.data.watcherObject.GetComponent<talkToServer>().firstPage = first;
+		scene.build("http://127.0.0.1:" + port + "/", first);
 		Engine.settle();
 	}
 
@@ -60,9 +59,20 @@ public class game : IDisposable
 		Engine.settle();
 	}
 
+	// what a link sends, as a button's talkToServer does it
+	public void go(string url)
+	{
+		vault.data.watcherObject.GetComponent<talkToServer>().downloadUrl(url);
+		Engine.settle();
+	}
+
 	// the link that the server saw last
 	public string sent { get { lock (server.requests) return server.requests.Last(); } }
 
-	public static string text(GameObject go) { return go.GetComponent<TextMeshProUGUI>()?.text ?? go.GetComponent<Text>().text; }
+	public static string text(GameObject go)
+	{
+		string tmp = go.GetComponent<TextMeshProUGUI>()?.text;
+		return string.IsNullOrEmpty(tmp) && go.GetComponent<Text>() != null ? go.GetComponent<Text>().text : tmp;
+	}
 	public static string sprite(GameObject go) { return go.GetComponent<Image>().overrideSprite.name; }
 }

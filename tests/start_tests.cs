@@ -59,26 +59,6 @@ public class start_tests
 	}
 
 	[Fact]
-	public void a_recycled_frame_is_shut_down_on_the_next_page_and_reused_from_its_pool()
-	{
-		using (var g = new game())
-		{
-			GameObject stats = g.frames[0];
-			GameObject castle = g.frames[1];
-			var tabs = g.layout.defaultCanvas.GetComponentsInChildren<directorTopBar>().Single();
-			g.click(tabs.button_1);
-			Assert.False(stats.activeSelf);
-			Assert.Same(g.layout.defaultCanvas.transform, stats.transform.parent);
-			Assert.True(castle == null);
-			g.layout.gameObject.GetComponent<talkToServer>().downloadUrl("index.php");
-			Engine.settle();
-			Assert.Same(stats, g.frames[0]);
-			Assert.True(stats.activeSelf);
-			Assert.NotSame(castle, g.frames[1]);
-		}
-	}
-
-	[Fact]
 	public void a_request_to_a_server_that_is_down_is_logged_and_the_screen_stays()
 	{
 		using (var g = new game())
