@@ -95,7 +95,7 @@ public static class scene
 		"42 Z directorContentRL: frame_tile text",
 		"43 Y directorContentRL: button1 button1_text button2 button2_text text",
 		"44 Y directorSmallFrame: icon small_frame_text small_frame_tile text2",
-		"45 Z directorContentHead: head_frame_icon head_frame_text progress_bar progress_bar2 progress_bar3 text1_1 text1_2 text1_3 text1_4 text1_5 text1_6 text2_1 text2_2 text2_3 text2_4 text2_5 text2_6",
+		"45 Z directorContentHead directorChampionProfile: head_frame_icon head_frame_text progress_bar progress_bar2 progress_bar3 text1_1 text1_2 text1_3 text1_4 text1_5 text1_6 text2_1 text2_2 text2_3 text2_4 text2_5 text2_6 frame_icon",
 		"46 Z directorContentRL: frame_tile text",
 		"47 Y D: buttonObject textObject",
 		"48 Y directorSmallFrame: button1 button2 button3 button4 button4_text button5 button5_text button6 button6_text icon icon2 text1 text2 text3 text4 text5 text6",

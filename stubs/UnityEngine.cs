@@ -129,7 +129,8 @@ namespace UnityEngine
                 MethodInfo m = Engine.find_method(c.GetType(), methodName, value == null ? 0 : 1);
                 if (m == null) continue;
                 found = true;
-                m.Invoke(c, m.GetParameters().Length == 0 ? null : new object[] { value });
+                try { m.Invoke(c, m.GetParameters().Length == 0 ? null : new object[] { value }); }
+                catch (TargetInvocationException e) { Debug.Log(e.InnerException); }
             }
             if (!found) Debug.Log("SendMessage " + methodName + " has no receiver!");
         }

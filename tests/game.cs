@@ -52,6 +52,9 @@ public class game : IDisposable
 
 	public T frame<T>(int index) where T : class { return frames[index].GetComponent<T>(); }
 
+	// the frames that carry a T, top first
+	public List<T> all<T>() where T : class { return frames.Select(f => f.GetComponent<T>()).Where(t => t != null).ToList(); }
+
 	public void click(GameObject button)
 	{
 		Assert.True(button.activeInHierarchy && button.GetComponent<Button>().enabled, button.name + " cannot be clicked");

@@ -406,6 +406,21 @@ public class directorContentRL: MonoBehaviour {
         }
         this.gameObject.GetComponent<recycleGameObject>().height = (100);
     }
+    public void populate_leadership(JNLayoutObject layoutObject) {
+        this.title.GetComponent<TextMeshProUGUI>().SetText(layoutObject.texts[0], 0);
+        this.text.GetComponent<TextMeshProUGUI>().SetText(layoutObject.texts[1], 0);
+        this.icon.GetComponent<Image>().overrideSprite = Resources.Load<Sprite>("images/icons/" + layoutObject.icons[0]);
+        this.button1.GetComponent<Button>().onClick.RemoveAllListeners();
+        if (layoutObject.links[0] != string.Empty) {
+            this.button1.SetActive(true);
+            this.button1.GetComponent<Button>().onClick.AddListener(delegate {
+                this.button1.GetComponent<talkToServer>().downloadUrl(layoutObject.links[0].ToString());
+            });
+        } else {
+            this.button1.SetActive(false);
+        }
+        this.gameObject.GetComponent<destroyer>().height = (80);
+    }
     public void set_school(string objectStyle, string defaultIcon, GameObject selectedIcon, GameObject selectedShadow) {
         if (objectStyle == "2") {
             selectedIcon.GetComponent<Image>().overrideSprite = Resources.Load<Sprite>("images/icons/spells/" + defaultIcon);
