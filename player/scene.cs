@@ -268,7 +268,7 @@ public static class scene
 		effects.MagicEffects = new[] { row("effect"), row("effect") };
 		effects.defaultCanvas = battleCanvas;
 
-		GameObject watcher = make("watcher", "watcherClasses.talkToServer layoutManager MyIAPManager", null);
+		GameObject watcher = make("watcher", "watcherClasses.talkToServer layoutManager MyIAPManager buy", null);
 		var layout = watcher.GetComponent<layoutManager>();
 		watcher.GetComponent<talkToServer>().server = server;
 		vault.data.watcherObject = watcher;

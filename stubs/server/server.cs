@@ -50,10 +50,10 @@ public class server
 			HttpListenerContext context;
 			try { context = listener.GetContext(); }
 			catch (Exception) { return; }
-			string page = Uri.UnescapeDataString(context.Request.RawUrl.TrimStart('/'));
-			string line = context.Request.HttpMethod + " /" + page;
-			lock (requests) requests.Add("/" + page);
-			Console.WriteLine(line);
+			string raw = context.Request.RawUrl;
+			string page = Uri.UnescapeDataString(raw.TrimStart('/'));
+			lock (requests) requests.Add(raw);
+			Console.WriteLine(context.Request.HttpMethod + " " + raw);
 			string file = Path.Combine(pages, page + ".json");
 			if (!File.Exists(file)) file = Path.Combine(pages, page.Split('?')[0] + ".json");
 			byte[] body = Encoding.UTF8.GetBytes(File.Exists(file) ? File.ReadAllText(file) : "not found");
