@@ -77,8 +77,8 @@ public static class scene
 		"20 Y",
 		"21 Y directorPopupMessage directorSimpleContent M: msg_bottom msg_button msg_button_text msg_title",
 		"116 Y directorPopupMessage directorSimpleContent M: buttonObject input msg_bottom msg_button msg_button_optional msg_button_text msg_title textObject textObject2 textObject3",
-		"22 Y directorInitialSelectRace M: button_1 button_2 button_3 button_4 button_5 button_6 button_back frame_icon race_1 race_2 race_3 race_4 race_5 race_6 title",
-		"23 Y directorInitialSelectRace M: button_1 button_2 button_3 button_4 button_5 button_6 button_back frame_icon race_1 race_2 race_3 race_4 race_5 race_6 title",
+		"22 Y directorInitialSelectRace M: button_1 button_2 button_3 button_4 button_5 button_6 race_1 race_2 race_3 race_4 race_5 race_6 title",
+		"23 Y directorInitialSelectRace M: button_1 button_back frame_icon race_1 race_2 title",
 		"24 Y directorInitialCreateKingdom M: button_1 button_back enter_kingdom_name frame_icon input_field title",
 		"25 Y directorInitialMessageRed: text",
 		"28 Y directorInitialMessageRed: text",
@@ -166,7 +166,7 @@ public static class scene
 		"117 Z directorContentRL: button1 icon text",
 		"118 Z directorContentFrame rows=simple: buttonObject buttonObject2 frame_tile frame_title textObject textObject2 textObject3",
 		"119 Y directorContentFrame: frame_button_1 frame_button_text_1 frame_icon frame_text frame_text2 frame_title",
-		"120 Y directorPopupMessage directorSimpleContent M rows=simple,simple: msg_title scrollRect textObject textObject2 textObject3",
+		"120 Y directorPopupMessage directorSimpleContent M rows=realm,realmHead: msg_title scrollRect textObject textObject2 textObject3",
 		"121 Y directorContentFrame: frame_button_1 frame_button_2 frame_button_text_1 frame_button_text_2 frame_icon frame_text frame_text2 frame_text3 frame_text4 frame_title input_field",
 		"122 Y directorContentRL: button1 icon text title",
 		"123 Y directorContentFrame: frame_bottom frame_button_1 frame_button_text_1 frame_icon frame_text frame_tile frame_title frame_top icon_border progress_bar",
@@ -177,14 +177,18 @@ public static class scene
 	// UnitPanel, SliderSpirits, BannerPanel, WarProgress, ProgressPanel, panel text, ResultsPanel, ResultsRow,
 	// RowLargeIcons, ResultsRowDescriptive, unit background, SpecialOfferRow, button box, SliderUnits, IconHolder,
 	// -, UnitDetailBG, DetailedUnitPanel, EventOrBattlePanel, GenericRectangleButtonPrefab, GreyPanel, WhiteRectangleButtonPrefab
-	const string popupRows = "msg,tmp,button,tmp,unit,row,spirits,image,row,panel,panelText,simple,msg,large,tmp,row,row,plain,spirits,iconHolder,plain,iconHolder,plain,row,simple,row,simple";
+	const string popupRows = "msg,tmp,button,tmp,unit,template,spirits,image,iconRow,panel,panelText,results,msg,large,tmp,iconRow,offer,plain,spirits,iconHolder,plain,unitBg,plain,event,rlm,iconRow,white";
 	static readonly Dictionary<string, string> rowTable = new Dictionary<string, string> {
 		["plain"] = "Y", ["icon"] = "Y I", ["image"] = "Y I", ["tmp"] = "Y T", ["text"] = "Y X", ["rl"] = "W I",
-		["spell"] = "R I: button", ["msg"] = "R L: frame_icon frame_icon2 frame_text", ["large"] = "R L", ["pair"] = "Y R: frame_text frame_text2",
-		["row"] = "Y R", ["button"] = "Y B R: frame_icon frame_text", ["simple"] = "Y D", ["iconHolder"] = "Y I D",
-		["target"] = "Y D R", ["panel"] = "Y R C", ["panelText"] = "Y R T L", ["spirits"] = "Y Q",
-		["unit"] = "Z directorContentFrame rows=tmp", ["note"] = "Y T M",
-		["score"] = "Y D buttonObject=BD buttonObject2=BD", ["cell"] = "D iconObject3=DM", ["unitCell"] = "Y D", ["effect"] = "Y I directorShadow Renderer",
+		["spell"] = "R I: button", ["msg"] = "R L: frame_icon frame_icon2 frame_text", ["large"] = "R L: frame_icon frame_text frame_text2 button shadow",
+		["pair"] = "Y R: frame_text frame_text2", ["template"] = "Y R: frame_text frame_icon button button_text", ["iconRow"] = "Y R: frame_icon",
+		["offer"] = "Y R: frame_icon frame_icon2 frame_text", ["event"] = "Y R: frame_text", ["button"] = "Y B R: frame_icon frame_text",
+		["simple"] = "Y D", ["realm"] = "Y D: textObject iconObject buttonObject", ["realmHead"] = "Y D: textObject", ["iconHolder"] = "Y I D: buttonObject", ["unitBg"] = "Y I D: textObject", ["target"] = "Y D R",
+		["results"] = "Y D: iconObject iconObject2 textObject textObject2 buttonObject buttonObject2", ["rlm"] = "Y D: textObject textObject2 textObject3",
+		["white"] = "Y D: textObject textObject2 iconObject buttonObject buttonObject2", ["panel"] = "Y R C: frame_text", ["panelText"] = "Y R T L: frame_text",
+		["spirits"] = "Y Q", ["unit"] = "Z directorContentFrame rows=tmp", ["note"] = "Y T M",
+		["score"] = "Y D buttonObject=BD buttonObject2=BD", ["cell"] = "D iconObject3=DM", ["unitCell"] = "Y D: iconObject textObject",
+		["effect"] = "Y I directorShadow Renderer",
 	};
 
 	// the tab bars' labels, as the prefabs hold them

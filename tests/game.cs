@@ -77,5 +77,6 @@ public class game : IDisposable
 		string tmp = go.GetComponent<TextMeshProUGUI>()?.text;
 		return string.IsNullOrEmpty(tmp) && go.GetComponent<Text>() != null ? go.GetComponent<Text>().text : tmp;
 	}
+	public static T child<T>(GameObject go) where T : class { return go.GetComponentsInChildren<T>().First(); }
 	public static string sprite(GameObject go) { return go.GetComponent<Image>().overrideSprite.name; }
 }

@@ -108,7 +108,7 @@ public class nav_tests
 			Assert.Same(units.gameObject, vault.data.objectPointer3);
 			units.slider.GetComponent<Slider>().value = 0.5f;
 			g.click(units.frame_button_1);
-			Assert.Equal("/army_manage.php?t=1&p3=50", g.sent);
+			Assert.Equal("/units_do.php?t=1&p3=50", g.sent);
 			Assert.True(units.frame_button_1.GetComponent<Button>().enabled);
 			Assert.True(units.gameObject.activeSelf);
 		}
