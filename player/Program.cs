@@ -12,6 +12,7 @@ public static class Program
 		{
 			if (args[i] == "--server") server = args[i + 1];
 			if (args[i] == "--first") first = args[i + 1];
+			if (args[i] == "--settle") Engine.settle_seconds = float.Parse(args[i + 1], System.Globalization.CultureInfo.InvariantCulture);
 		}
 		if (!server.EndsWith("/")) server += "/";
 		scene.build(server, first);

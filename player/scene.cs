@@ -19,7 +19,7 @@ public static class scene
 	// other words are classes; @name is a row's spec
 	static readonly string[] fieldTable = {
 		"armyManager: melee1=@cell melee2=@cell melee3=@cell melee4=@cell ranged1=@cell ranged2=@cell ranged3=@cell ranged4=@cell special1=@cell special2=@cell special3=@cell special4=@cell icon=I title=T",
-		"battleManager: general_bottom=D general_top=D",
+		"battleManager: general_bottom=@general general_top=@general",
 		"chatManager: button=B button2=B button3=B color_overlay=I frame_tile=I icon=I input_field=FP text=T text2=T text3=T text4=T text5=T text6=T",
 		"directorChampionInventory: champion_icon=I slot_1_image=ID slot_2_image=ID slot_3_image=ID slot_4_image=ID slot_5_image=ID slot_6_image=ID slot_7_image=ID slot_8_image=ID",
 		"directorChampionProfile: frame_icon=I",
@@ -187,7 +187,8 @@ public static class scene
 		["results"] = "Y D: iconObject iconObject2 textObject textObject2 buttonObject buttonObject2", ["rlm"] = "Y D: textObject textObject2 textObject3",
 		["white"] = "Y D: textObject textObject2 iconObject buttonObject buttonObject2", ["panel"] = "Y R C: frame_text", ["panelText"] = "Y R T L: frame_text",
 		["spirits"] = "Y Q", ["unit"] = "Z directorContentFrame rows=tmp", ["note"] = "Y T M",
-		["score"] = "Y D buttonObject=BD buttonObject2=BD", ["cell"] = "D iconObject3=DM", ["unitCell"] = "Y D: iconObject textObject",
+		["score"] = "Y D buttonObject=@scoreButton buttonObject2=@scoreButton: textObject textObject2 buttonObject buttonObject2",
+		["scoreButton"] = "B D: textObject", ["general"] = "D: iconObject iconObject2 iconObject3", ["cell"] = "D iconObject3=DM", ["unitCell"] = "Y D: iconObject textObject",
 		["effect"] = "Y I directorShadow Renderer",
 	};
 
@@ -265,6 +266,7 @@ public static class scene
 		var battle = battleCanvas.GetComponent<battleClasses.battleManager>();
 		var effects = battleCanvas.GetComponent<effectsManager>();
 		battle.prefabs = new[] { row("unitCell"), row("score"), row("image"), null, null, row("image") };
+		UnityEventTools.AddPersistentListener(battle.prefabs[1].GetComponent<directorSimpleContent>().buttonObject.GetComponent<Button>().onClick, battle.close_button);
 		battle.effects = new[] { row("effect"), row("effect") };
 		battle.uiCanvas = uiCanvas;
 		battle.battleCanvas = battleCanvas;
@@ -343,8 +345,7 @@ public static class scene
 	{
 		string spec = line.Split(':')[0];
 		var links = spec.Split(' ').Where(w => w.Contains('.') && w.Contains('=')).ToList();
-		List<string> only = line.Contains(':') ? line.Split(':')[1].Split(' ', StringSplitOptions.RemoveEmptyEntries).ToList() : null;
-		GameObject p = make(name, spec, assets, 0, links.Select(l => l.Split('=')[0]).ToList(), only);
+		GameObject p = make(name, line, assets, 0, links.Select(l => l.Split('=')[0]).ToList());
 		foreach (string word in spec.Split(' ').Where(w => w.StartsWith("rows=")))
 			foreach (Component c in p.GetComponents<Component>())
 				if (c.GetType().GetField("prefabs") is FieldInfo f) f.SetValue(c, word.Substring(5).Split(',').Select(row).ToArray());
@@ -378,6 +379,11 @@ public static class scene
 		var go = new GameObject(name);
 		if (parent != null) go.transform.SetParent(parent.transform);
 		if (spec.StartsWith("@")) spec = rowTable[spec.Substring(1)];
+		if (spec.Contains(':'))
+		{
+			only = only ?? spec.Split(':')[1].Split(' ', StringSplitOptions.RemoveEmptyEntries).ToList();
+			spec = spec.Split(':')[0];
+		}
 		var overrides = new Dictionary<string, string>();
 		foreach (string word in spec.Split(' ', StringSplitOptions.RemoveEmptyEntries))
 		{
