@@ -68,7 +68,7 @@ public static class scene
 		"5 Z directorSmallFrame rows=icon: button1 small_frame_tile",
 		"6 Z directorSmallFrame: button1 small_frame_text",
 		"8 Z directorHomeStats: stats_c1_1 stats_c1_2 stats_c1_3 stats_c1_4 stats_c1_5 stats_c1_6 stats_c2_1 stats_c2_2 stats_c2_3 stats_c2_4 stats_c2_5 stats_c2_6 stats_c3_1 stats_c3_2 stats_c3_3 stats_c3_4 stats_c3_5 stats_c3_6 stats_icon",
-		"9 Z directorContentHead: head_frame_icon head_frame_text",
+		"9 Z directorContentHead head_frame_icon=B: head_frame_icon head_frame_text",
 		"10 Y",
 		"11 Y directorSmallFrame: button1 icon icon2 small_frame_text small_frame_tile text1",
 		"12 Y directorContentFrame slider.input_field=input_field slider.frame_button=frame_button_2: frame_button_2 frame_button_text_2 frame_icon frame_text frame_text2 frame_text3 frame_text4 frame_title input_field slider",
@@ -295,6 +295,8 @@ public static class scene
 			int id = int.Parse(line.Split(' ')[0]);
 			layout.prefabs[id] = prefab("prefab " + id, line.Substring(line.IndexOf(' ') + 1));
 		}
+		var head = layout.prefabs[9].GetComponent<directorContentHead>();
+		UnityEventTools.AddObjectPersistentListener<GameObject>(head.head_frame_icon.GetComponent<Button>().onClick, head.toggle_text_visibility, head.head_frame_text);
 		foreach (var tabs in tabLabels)
 		{
 			var bar = layout.prefabs[tabs.Key].GetComponent<directorTopBar>();
@@ -337,6 +339,7 @@ public static class scene
 		if (rows.ContainsKey(kind)) return rows[kind];
 		rows[kind] = prefab("row " + kind, rowTable[kind]);
 		if (rows[kind].GetComponent<Renderer>() is Renderer r) r.materials = new[] { new Material { name = "effect" } };
+		if (kind == "note") rows[kind].GetComponent<TextMeshProUGUI>().text = "Copied";
 		return rows[kind];
 	}
 

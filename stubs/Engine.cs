@@ -206,7 +206,8 @@ namespace UnityEngine
             }
             string control = null;
             if (go.GetComponent<Button>() is Button button && button.enabled) control = "";
-            else if (go.GetComponent<InputBase>() is InputBase input) control = " input " + quote(input.text);
+            else if (go.GetComponent<InputBase>() != null)
+                control = " input " + quote(go.GetComponents<InputBase>().Select(i => i.text).OrderBy(t => t == string.Empty).First());
             else if (go.GetComponent<Slider>() is Slider slider) control = " slider " + slider.value.ToString(CultureInfo.InvariantCulture);
             else if (go.GetComponent<IPointerDownHandler>() != null) control = " hold";
             if (control != null)

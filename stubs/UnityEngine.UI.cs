@@ -13,18 +13,20 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         // listeners wired in the Inspector: kept by Instantiate and pointed at the copy
-        internal List<(Object target, MethodInfo method)> persistent = new List<(Object, MethodInfo)>();
+        // (an argument set in the Inspector, if any, is passed instead of the event's)
+        internal List<(Object target, MethodInfo method, Object argument)> persistent = new List<(Object, MethodInfo, Object)>();
         internal UnityEventBase copy(Dictionary<Object, Object> map)
         {
             var e = (UnityEventBase)Activator.CreateInstance(GetType());
-            foreach (var (target, method) in persistent)
-                e.persistent.Add((map.TryGetValue(target, out Object t) ? t : target, method));
+            foreach (var (target, method, argument) in persistent)
+                e.persistent.Add((map.TryGetValue(target, out Object t) ? t : target, method,
+                    argument != null && map.TryGetValue(argument, out Object a) ? a : argument));
             return e;
         }
         protected void invoke_persistent(object[] args)
         {
-            foreach (var (target, method) in persistent.ToArray())
-                if (target) method.Invoke(target, method.GetParameters().Length == 0 ? null : args);
+            foreach (var (target, method, argument) in persistent.ToArray())
+                if (target) method.Invoke(target, method.GetParameters().Length == 0 ? null : argument != null ? new object[] { argument } : args);
         }
     }
 
@@ -60,7 +62,8 @@ namespace UnityEditor.Events
         public static void AddPersistentListener(UnityEventBase unityEvent, UnityAction call) { add(unityEvent, call); }
         public static void AddPersistentListener<T0>(UnityEventBase unityEvent, UnityAction<T0> call) { add(unityEvent, call); }
         public static void AddVoidPersistentListener(UnityEventBase unityEvent, UnityAction call) { add(unityEvent, call); }
-        static void add(UnityEventBase unityEvent, Delegate call) { unityEvent.persistent.Add(((UnityEngine.Object)call.Target, call.Method)); }
+        public static void AddObjectPersistentListener<T>(UnityEventBase unityEvent, UnityAction<T> call, T argument) where T : UnityEngine.Object { add(unityEvent, call, argument); }
+        static void add(UnityEventBase unityEvent, Delegate call, UnityEngine.Object argument = null) { unityEvent.persistent.Add(((UnityEngine.Object)call.Target, call.Method, argument)); }
     }
 }
 

@@ -113,7 +113,7 @@ public class social_tests
 		using (var g = new game("chat.php"))
 		{
 			var hello = g.all<chatManager>()[1];
-			Assert.Equal("Hello everyone!", text(hello.text4));
+			Assert.Equal("Hello <b>everyone</b>!", text(hello.text4));
 			Assert.False(hello.text6.activeSelf);
 			g.click(hello.GetComponent<directorSmallFrame>().button3);
 			Assert.Equal("/chat_do.php?reply=12", g.sent);

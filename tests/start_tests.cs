@@ -59,6 +59,23 @@ public class start_tests
 	}
 
 	[Fact]
+	public void tabs_take_their_colours_from_the_tab_list_and_the_red_one_keeps_changing()
+	{
+		using (var g = new game())
+		{
+			var tabs = g.layout.defaultCanvas.GetComponentsInChildren<directorTopBar>().Single();
+			TMPro.VertexGradient first = tabs.tab_text_1.GetComponent<TMPro.TextMeshProUGUI>().colorGradient;
+			Assert.Equal(0.86f, first.topLeft.r);
+			Assert.Equal(0.9f, tabs.tab_text_2.GetComponent<TMPro.TextMeshProUGUI>().colorGradient.topLeft.r);
+			float red = tabs.tab_text_3.GetComponent<TMPro.TextMeshProUGUI>().colorGradient.topLeft.a;
+			Engine.run(0.2f);
+			Assert.NotEqual(red, tabs.tab_text_3.GetComponent<TMPro.TextMeshProUGUI>().colorGradient.topLeft.a);
+			Assert.Equal(first.topLeft, tabs.tab_text_1.GetComponent<TMPro.TextMeshProUGUI>().colorGradient.topLeft);
+			Assert.True(tabs.rotate_colors);
+		}
+	}
+
+	[Fact]
 	public void a_request_to_a_server_that_is_down_is_logged_and_the_screen_stays()
 	{
 		using (var g = new game())
