@@ -40,7 +40,7 @@ public static class scene
 		"directorSimpleContent: buttonObject=B buttonObject2=B iconObject=I iconObject2=IM iconObject3=M iconObject4=M iconObject5=M textObject=T textObject2=IT textObject3=T textObject4=T",
 		"directorSmallFrame: button1=B button1_text=T button2=B button2_text=T button3=B button4=B button4_text=T button5=B button5_text=T button6=B button6_text=T icon=I icon2=I icon3=I small_frame_text=TX small_frame_tile=I text1=TX text2=T text3=T text4=TX text5=TX text6=T text7=T text8=T",
 		"directorTopBar: button_1=B button_2=B button_3=B button_4=B button_5=B tab_text_1=T tab_text_2=T tab_text_3=T tab_text_4=T tab_text_5=T",
-		"directorTopResourceBar: champion_icon=I champion_spirit=I food=T gold=T mana=T stone=T turns=T champion_level=T",
+		"directorTopResourceBar: champion_icon=I champion_spirit=I food=T gold=T mana=T stone=T turns=T champion_level=T topLock=I",
 		"sliderController: hover_bg=I hover_text=T input_field=F text1=T text2=T text3=T text4=T",
 		"soundController: sliderMusic=U sliderSounds=V",
 	};
@@ -295,6 +295,7 @@ public static class scene
 			int id = int.Parse(line.Split(' ')[0]);
 			layout.prefabs[id] = prefab("prefab " + id, line.Substring(line.IndexOf(' ') + 1));
 		}
+		layout.prefabs[13].GetComponent<directorTopResourceBar>().topLock.GetComponent<Image>().sprite = bottomLock.GetComponent<Image>().sprite;
 		var head = layout.prefabs[9].GetComponent<directorContentHead>();
 		UnityEventTools.AddObjectPersistentListener<GameObject>(head.head_frame_icon.GetComponent<Button>().onClick, head.toggle_text_visibility, head.head_frame_text);
 		foreach (var tabs in tabLabels)
@@ -312,7 +313,7 @@ public static class scene
 			if (p.GetComponent<chatManager>() is chatManager chat) wire_chat(chat, uiCanvas);
 		}
 
-		GameObject camera = make("camera", "Camera watcherClasses.talkToServer cameraController cameraMover", null);
+		make("camera", "Camera watcherClasses.talkToServer cameraController cameraMover", null);
 		battleCanvas.SetActive(false);
 	}
 
@@ -373,7 +374,8 @@ public static class scene
 	}
 
 	// fields that the scene or the running code sets, not children of their own
-	static readonly string[] notChildren = { "layoutManager.", "battleManager.", "effectsManager.defaultCanvas", "directorPopupMessage.battle_canvas",
+	static readonly string[] notChildren = { "layoutManager.", "battleManager.score_bar", "battleManager.trample_", "battleManager.uiCanvas",
+		"battleManager.shadowObject", "battleManager.battleCanvas", "effectsManager.defaultCanvas", "directorPopupMessage.battle_canvas",
 		"directorPopupMessage.progress_bar", "directorPopupMessage.msg_panel", "soundController.MusicSources", "sliderController.input_field" };
 
 	// an object with the components its spec names and a child for every GameObject field of its scripts
@@ -398,7 +400,7 @@ public static class scene
 			foreach (FieldInfo f in c.GetType().GetFields().Where(f => f.FieldType == typeof(GameObject)))
 			{
 				string key = c.GetType().Name + "." + f.Name;
-				if (f.GetValue(c) != null || (skip != null && skip.Contains(f.Name)) || (only != null && !only.Contains(f.Name) && !only.Contains(key)) || (notChildren.Any(n => key.StartsWith(n)) && !key.StartsWith("battleManager.general"))) continue;
+				if (f.GetValue(c) != null || (skip != null && skip.Contains(f.Name)) || (only != null && !only.Contains(f.Name) && !only.Contains(key)) || notChildren.Any(n => key.StartsWith(n))) continue;
 				string code = overrides.TryGetValue(f.Name, out string o) ? o : fields.TryGetValue(key, out string t) ? t : "";
 				f.SetValue(c, make(f.Name, code, go, depth + 1, skip?.Where(s => s.StartsWith(f.Name + ".")).Select(s => s.Substring(f.Name.Length + 1)).ToList()));
 			}
