@@ -33,7 +33,7 @@ namespace UnityEngine.Networking
         public override bool isDone { get { return task.IsCompleted; } }
     }
 
-    public class UnityWebRequest : IDisposable
+    public class UnityWebRequest
     {
         public enum Result { InProgress, Success, ConnectionError, ProtocolError, DataProcessingError }
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
@@ -66,6 +66,5 @@ namespace UnityEngine.Networking
                 error = e.Message;
             }
         }
-        public void Dispose() { }
     }
 }
