@@ -207,7 +207,7 @@ namespace UnityEngine
             string control = null;
             if (go.GetComponent<Button>() is Button button && button.enabled) control = "";
             else if (go.GetComponent<InputBase>() != null)
-                control = " input " + quote(go.GetComponents<InputBase>().Select(i => i.text).OrderBy(t => t == string.Empty).First());
+                control = " input " + quote(((InputBase)go.GetComponent<TMPro.TMP_InputField>() ?? go.GetComponent<InputBase>()).text);
             else if (go.GetComponent<Slider>() is Slider slider) control = " slider " + slider.value.ToString(CultureInfo.InvariantCulture);
             else if (go.GetComponent<IPointerDownHandler>() != null) control = " hold";
             if (control != null)
@@ -234,24 +234,24 @@ namespace UnityEngine
                 case "quit": return false;
                 case "click":
                     Button button = target == null ? null : target.GetComponent<Button>();
-                    if (button != null && button.enabled && target.activeInHierarchy) button.onClick.Invoke();
+                    if (button != null && button.enabled && target.activeInHierarchy) handle(button.onClick.Invoke);
                     else Debug.Log("nothing to click there");
                     break;
                 case "type":
                     string text = words.Length > 2 ? words[2] : string.Empty;
                     InputBase[] inputs = target == null ? new InputBase[0] : target.GetComponents<InputBase>();
-                    foreach (InputBase input in inputs) { input.text = text; input.onEndEdit.Invoke(text); }
+                    foreach (InputBase input in inputs) handle(() => { input.text = text; input.onEndEdit.Invoke(text); });
                     if (inputs.Length == 0) Debug.Log("no input there");
                     break;
                 case "slide":
-                    if (target != null && target.GetComponent<Slider>() is Slider slider) slider.value = number;
+                    if (target != null && target.GetComponent<Slider>() is Slider slider) handle(() => slider.value = number);
                     else Debug.Log("no slider there");
                     break;
                 case "press":
                     if (target == null) { Debug.Log("nothing to press there"); break; }
-                    foreach (IPointerDownHandler h in target.components.OfType<IPointerDownHandler>().ToArray()) h.OnPointerDown(new PointerEventData());
+                    foreach (IPointerDownHandler h in target.components.OfType<IPointerDownHandler>().ToArray()) handle(() => h.OnPointerDown(new PointerEventData()));
                     run(number);
-                    foreach (IPointerUpHandler h in target.components.OfType<IPointerUpHandler>().ToArray()) h.OnPointerUp(new PointerEventData());
+                    foreach (IPointerUpHandler h in target.components.OfType<IPointerUpHandler>().ToArray()) handle(() => h.OnPointerUp(new PointerEventData()));
                     break;
                 case "scroll":
                     Input.scroll = number;
@@ -267,6 +267,12 @@ namespace UnityEngine
             }
             settle();
             return true;
+        }
+        // the event system logs an exception in a listener and goes on
+        static void handle(Action listener)
+        {
+            try { listener(); }
+            catch (Exception e) { Debug.Log(e is TargetInvocationException t ? t.InnerException : e); }
         }
     }
 

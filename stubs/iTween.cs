@@ -24,7 +24,6 @@ public class iTween : MonoBehaviour
     public static void MoveBy(GameObject target, Hashtable args)
     {
         iTween tween = target.AddComponent<iTween>();
-        tween.start = target.transform.position;
         tween.by = new Vector3(number(args, "x"), number(args, "y"), number(args, "z"));
         tween.time = args.ContainsKey("time") ? number(args, "time") : 1;
         tween.pingPong = (args["loopType"] as string) == "pingPong";
@@ -43,6 +42,8 @@ public class iTween : MonoBehaviour
             foreach (Component c in go.components.ToArray()) if (c is iTween) Destroy(c);
     }
 
+    // as iTween does, the tween starts from where the object stands on its first frame
+    void Start() { start = transform.position; }
     void Update()
     {
         elapsed += Time.deltaTime;

@@ -27,6 +27,7 @@ public class battle_tests
 		using (var g = new game("battle.php"))
 		{
 			Assert.True(g.layout.battleCanvas.activeSelf);
+			Assert.False(vault.data.loadingIndicator.activeSelf);
 			Assert.Equal(new[] { "90", "40", "70", "50" }, counts(g));
 			Assert.Equal(new[] { "23", "37" }, scores(g));
 			Assert.Equal("images/icons/champions/champion_orc", sprite(battle(g).general_top.GetComponent<directorSimpleContent>().iconObject));

@@ -126,9 +126,12 @@ public class market_tests
 			g.click(account.frame_button_3);
 			Assert.Equal("/account_do.php?a=pass&p1=old%20pass&p2=n%26w", g.sent);
 
-			var devices = g.all<directorSmallFrame>()[0];
-			g.click(devices.button2);
+			g.go("account.php");
+			g.go("account.php");
+			int seen = g.server.requests.Count;
+			g.click(g.all<directorSmallFrame>()[0].button2);
 			Assert.Equal("/device_do.php?d=1", g.sent);
+			Assert.Equal(seen + 1, g.server.requests.Count);
 			var sound = g.all<soundController>()[0];
 			Assert.Equal(vault.data.music.GetComponent<AudioSource>().volume, sound.sliderMusic.GetComponent<Slider>().value);
 		}

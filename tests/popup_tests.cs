@@ -189,6 +189,8 @@ public class popup_tests
 			Assert.True(tutorial.iconObject2.activeSelf);
 			Assert.False(tutorial.buttonObject2.activeSelf);
 			Assert.NotNull(tutorial.iconObject2.GetComponent<iTween>());
+			Assert.InRange(tutorial.iconObject2.transform.localPosition.x, 100, 100 + Screen.width / 10);
+			Assert.Equal(-20, tutorial.iconObject2.transform.localPosition.y);
 			Assert.Equal(new Vector2(600, 120), tutorial.buttonObject.GetComponent<RectTransform>().sizeDelta);
 			Assert.Equal(-60, tutorial.buttonObject.transform.localPosition.y);
 			g.click(tutorial.buttonObject);

@@ -54,6 +54,7 @@ namespace watcherClasses
 			}
 			if(act.Map.reqType==2)
 			{
+				vault.data.loadingIndicator.SetActive(false);
 				GetComponent<layoutManager>().startBattle();
 			}
 			else

@@ -426,6 +426,7 @@ public class directorSmallFrame : MonoBehaviour {
 			button1.GetComponent<watcherClasses.talkToServer> ().downloadUrl (layoutObject.links [1], "1", "");
 		});
 
+		button2.GetComponent<Button> ().onClick.RemoveAllListeners ();
 		button2_text.GetComponent<TextMeshProUGUI>().text = layoutObject.links[2];
 		button2.GetComponent<Button> ().onClick.AddListener (() => {
 			button1.GetComponent<watcherClasses.talkToServer> ().downloadUrl (layoutObject.links [3], "1", "");
