@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using TMPro;
 using UnityEditor.Events;
 using UnityEngine;
@@ -21,7 +22,7 @@ public static class scene
 		"armyManager: melee1=@cell melee2=@cell melee3=@cell melee4=@cell ranged1=@cell ranged2=@cell ranged3=@cell ranged4=@cell special1=@cell special2=@cell special3=@cell special4=@cell icon=I title=T",
 		"battleManager: general_bottom=@general general_top=@general",
 		"chatManager: button=B button2=B button3=B color_overlay=I frame_tile=I icon=I input_field=FP text=T text2=T text3=T text4=T text5=T text6=T",
-		"directorChampionInventory: champion_icon=I slot_1_image=ID slot_2_image=ID slot_3_image=ID slot_4_image=ID slot_5_image=ID slot_6_image=ID slot_7_image=ID slot_8_image=ID",
+		"directorChampionInventory: champion_icon=I slot_1_image=@slot slot_2_image=@slot slot_3_image=@slot slot_4_image=@slot slot_5_image=@slot slot_6_image=@slot slot_7_image=@slot slot_8_image=@slot",
 		"directorChampionProfile: frame_icon=I",
 		"directorChatFrame: chat_box_text=T",
 		"directorContentFrame: disabled_shadow=I frame_bottom=I frame_button_1=B frame_button_2=B frame_button_3=B frame_button_text_1=T frame_button_text_2=T frame_button_text_3=T frame_icon=I frame_icon2=I frame_icon3=I frame_text=TX frame_text2=TX frame_text3=TX frame_text4=TX frame_text5=T frame_text6=T frame_text7=T frame_text8=T frame_text9=T frame_tile=I frame_title=T frame_top=I icon_border=I input_field=F input_field2=FT input_field3=F input_field4=F progress_bar=I shadow=I slider=S",
@@ -46,19 +47,10 @@ public static class scene
 	};
 
 	// layoutManager.prefabs by id: holder and components, rows=... for the director's own prefabs array,
-	// child.field=field for a child's field that the Inspector points at another field's object; after the colon,
-	// the fields its methods use (Class.field where two scripts have one), each a child; rows and children get one
-	// for every field
+	// child.field=field for a child's field that the Inspector points at another field's object, panel>field,...
+	// for a panel that holds those children; after the colon, the fields its methods use (Class.field where two
+	// scripts have one), each a child; rows and children get one for every field, or those that their @spec names
 	static readonly string[] prefabTable = {
-		"0 Y directorTopBar",
-		"18 Y directorTopBar",
-		"27 Y directorTopBar",
-		"31 Y directorTopBar",
-		"34 Y directorTopBar",
-		"35 Y directorTopBar",
-		"53 Y directorTopBar",
-		"100 Y directorTopBar",
-		"102 Y directorTopBar",
 		"13 Y directorTopResourceBar: champion_icon champion_spirit food gold mana stone topLock turns",
 		"17 Y B",
 		"61 Y T",
@@ -101,12 +93,12 @@ public static class scene
 		"48 Y directorSmallFrame: button1 button2 button3 button4 button4_text button5 button5_text button6 button6_text icon icon2 text1 text2 text3 text4 text5 text6",
 		"49 Z directorContentHead: text1_1 text1_2 text1_3 text1_4 text1_5 text1_6 text2_1 text2_2 text2_3 text2_4 text2_5 text2_6",
 		"50 Z directorContentFrame: frame_button_2 frame_icon2 frame_text frame_text2 frame_text3 frame_title input_field",
-		"51 Y directorContentRL icon=D icon2=D icon3=D icon4=D icon5=D icon6=D icon7=D icon8=D: icon icon2 icon3 icon4 icon5 icon6 icon7 icon8 textObject textObject2",
+		"51 Y directorContentRL icon=@speciality icon2=@speciality icon3=@speciality icon4=@speciality icon5=@speciality icon6=@speciality icon7=@speciality icon8=@speciality: icon icon2 icon3 icon4 icon5 icon6 icon7 icon8",
 		"52 Y directorContentFrame: disabled_shadow frame_bottom frame_button_1 frame_button_2 frame_button_text_1 frame_icon frame_icon2 frame_text frame_text2 frame_text3 frame_text4 frame_tile frame_title frame_top icon_border progress_bar progress_bar_parent shadow",
 		"83 Y directorContentFrame: disabled_shadow frame_bottom frame_button_1 frame_button_2 frame_button_text_1 frame_icon frame_icon2 frame_text frame_text2 frame_text3 frame_text4 frame_tile frame_title frame_top icon_border progress_bar progress_bar_parent shadow",
 		"54 Y directorContentFrame rows=tmp slider.input_field=input_field slider.frame_button=frame_button_2: disabled_shadow frame_button_2 frame_button_text_2 frame_icon frame_icon2 frame_icon3 frame_text frame_text2 frame_text3 frame_text4 frame_text5 frame_text6 frame_text7 frame_text8 frame_tile frame_title input_field slider",
 		"125 Y directorContentFrame rows=tmp slider.input_field=input_field slider.frame_button=frame_button_2: disabled_shadow frame_button_1 frame_button_2 frame_button_text_1 frame_button_text_2 frame_icon frame_icon2 frame_icon3 frame_text frame_text2 frame_text3 frame_text4 frame_text5 frame_text6 frame_text7 frame_text8 frame_tile frame_title input_field slider",
-		"55 Z armyClasses.armyManager: buttonObject icon iconObject iconObject2 iconObject3 melee1 melee2 melee3 melee4 ranged1 ranged2 ranged3 ranged4 special1 special2 special3 special4 textObject",
+		"55 Z armyClasses.armyManager: icon melee1 melee2 melee3 melee4 ranged1 ranged2 ranged3 ranged4 special1 special2 special3 special4",
 		"56 Z directorContentFrame rows=text slider.input_field=input_field slider.frame_button=frame_button_1: frame_button_1 frame_button_2 frame_icon frame_icon2 frame_icon3 frame_text4 frame_text5 frame_text6 frame_text7 frame_title input_field input_field2 slider",
 		"57 Y",
 		"58 Y directorSmallFrame: button1 button1_text button2 button3 icon small_frame_text",
@@ -114,7 +106,7 @@ public static class scene
 		"60 Z directorContentHead: head_frame_icon text1_1 text1_2 text1_3 text1_4 text1_5 text1_6 text2_1 text2_2 text2_3 text2_4 text2_5 text2_6",
 		"62 Y chatManager directorSmallFrame: button input_field",
 		"106 Y chatManager directorSmallFrame: button input_field",
-		"63 Y chatManager directorSmallFrame: button button1 button2 button3 button4 button5 color_overlay frame_tile icon text1 text2 text3 text4 text5 text6",
+		"63 Y chatManager directorSmallFrame text1>button1,button2,button3 directorSmallFrame.text2>button4,button5 text6>button: button button1 directorSmallFrame.button2 directorSmallFrame.button3 button4 button5 color_overlay frame_tile icon text1 text2 text3 text4 text5 text6",
 		"64 Z directorContentFrame: frame_button_1 frame_button_2 frame_button_3 frame_button_text_1 frame_button_text_2 frame_button_text_3 frame_text frame_text2 frame_text3 frame_text4 frame_text5 frame_title input_field input_field2 input_field3 input_field4",
 		"65 Y directorContentRL: button1 button2 button3 button4 button5 icon icon2 icon3 icon4 icon5 shadow1 shadow2 shadow3 shadow4 shadow5",
 		"66 Y directorContentFrame: disabled_shadow frame_button_1 frame_button_text_1 frame_icon frame_text frame_text2 frame_text3 frame_text4 frame_text5 frame_text6 frame_tile frame_title",
@@ -136,7 +128,7 @@ public static class scene
 		"81 Y directorSmallFrame: button1 button2 button3 button4 button4_text button5 button5_text button6 button6_text icon icon2 icon3 text1 text2 text3 text4 text5 text6",
 		"82 Y directorSmallFrame: button1 button1_text button2 button2_text",
 		"84 Z directorContentFrame: frame_button_1 frame_text frame_text2 frame_text3 frame_text4 frame_text5 frame_title",
-		"85 Z directorContentFrame input_field=D input_field2=D input_field3=D input_field4=D: frame_text frame_text2 frame_text3 frame_text4 frame_title iconObject iconObject2 input_field input_field2 input_field3 input_field4 textObject textObject2",
+		"85 Z directorContentFrame input_field=@vault input_field2=@vault input_field3=@vault input_field4=@vault: frame_text frame_text2 frame_text3 frame_text4 frame_title input_field input_field2 input_field3 input_field4",
 		"86 Y directorContentRL: button1 button2 button3 button4",
 		"87 Y directorSmallFrame: button1 button2 button3 button4 text1 text2 text3 text4",
 		"88 Z directorContentFrame slider.input_field=input_field slider.frame_button=frame_button_2: frame_button_2 frame_button_text_2 frame_icon frame_text3 frame_text4 frame_title input_field input_field2 slider",
@@ -150,7 +142,7 @@ public static class scene
 		"97 Y chatManager directorSmallFrame: chatManager.button chatManager.button2 chatManager.button3 chatManager.color_overlay chatManager.frame_tile chatManager.icon chatManager.text chatManager.text2 chatManager.text3 chatManager.text4 chatManager.text5 chatManager.text6",
 		"98 Y chatManager directorSmallFrame: chatManager.button chatManager.button2 chatManager.button3 chatManager.color_overlay chatManager.frame_tile chatManager.icon chatManager.text chatManager.text2 chatManager.text3 chatManager.text4 chatManager.text5 chatManager.text6",
 		"99 Z directorSmallFrame: button1 icon icon2 small_frame_text text1",
-		"101 Z directorChampionInventory: buttonObject iconObject2 slot_1_image slot_2_image slot_3_image slot_4_image slot_5_image",
+		"101 Z directorChampionInventory: slot_1_image slot_2_image slot_3_image slot_4_image slot_5_image",
 		"103 Z directorSmallFrame: button1 button1_text button2 button2_text icon icon2 text1 text2",
 		"104 Y directorInitial M: button_1 button_2 button_back input_field input_field2 text1 text2 text3 text4 text5 title",
 		"105 Z directorSmallFrame: button1 icon icon2 icon3 text1 text2 text3 text4 text5 text6",
@@ -186,13 +178,14 @@ public static class scene
 		["simple"] = "Y D", ["realm"] = "Y D: textObject iconObject buttonObject", ["realmHead"] = "Y D: textObject", ["iconHolder"] = "Y I D: buttonObject", ["unitBg"] = "Y I D: textObject", ["target"] = "Y D R",
 		["results"] = "Y D: iconObject iconObject2 textObject textObject2 buttonObject buttonObject2", ["rlm"] = "Y D: textObject textObject2 textObject3",
 		["white"] = "Y D: textObject textObject2 iconObject buttonObject buttonObject2", ["panel"] = "Y R C: frame_text", ["panelText"] = "Y R T L: frame_text",
-		["spirits"] = "Y Q", ["unit"] = "Z directorContentFrame rows=tmp", ["note"] = "Y T M",
+		["spirits"] = "Y Q", ["unit"] = "Z directorContentFrame rows=tmp: frame_button_1 frame_icon frame_icon2 frame_icon3 frame_text3 frame_text4 frame_text5 frame_text6 frame_text7 frame_title shadow", ["note"] = "Y T M",
 		["score"] = "Y D buttonObject=@scoreButton buttonObject2=@scoreButton: textObject textObject2 buttonObject buttonObject2",
-		["scoreButton"] = "B D: textObject", ["general"] = "D: iconObject iconObject2 iconObject3", ["cell"] = "D iconObject3=DM", ["unitCell"] = "Y D: iconObject textObject",
+		["scoreButton"] = "B D: textObject", ["general"] = "D: iconObject iconObject2 iconObject3", ["cell"] = "D iconObject3=@count: buttonObject iconObject iconObject2 iconObject3 textObject", ["count"] = "D M: textObject",
+		["slot"] = "I D: buttonObject iconObject2", ["vault"] = "D: iconObject iconObject2 textObject textObject2", ["speciality"] = "D: textObject textObject2", ["unitCell"] = "Y D: iconObject textObject",
 		["effect"] = "Y I directorShadow Renderer",
 	};
 
-	// the tab bars' labels, as the prefabs hold them
+	// the tab bars' labels, as the prefabs hold them (an empty one: no such tab)
 	static readonly Dictionary<int, string> tabLabels = new Dictionary<int, string> {
 		[0] = "Messages|Events|Temple|Settings|Help", [18] = "Kingdom|Army|Manage|Castle|Magic",
 		[27] = "Champion|Inventory|Actions|Council|", [31] = "World|World events|Quests||",
@@ -298,12 +291,14 @@ public static class scene
 		layout.prefabs[13].GetComponent<directorTopResourceBar>().topLock.GetComponent<Image>().sprite = bottomLock.GetComponent<Image>().sprite;
 		var head = layout.prefabs[9].GetComponent<directorContentHead>();
 		UnityEventTools.AddObjectPersistentListener<GameObject>(head.head_frame_icon.GetComponent<Button>().onClick, head.toggle_text_visibility, head.head_frame_text);
+		layout.prefabs[119].GetComponent<destroyer>().height = 208;
+		// a tab bar has a tab (its button and label) for each label it holds
 		foreach (var tabs in tabLabels)
 		{
-			var bar = layout.prefabs[tabs.Key].GetComponent<directorTopBar>();
 			string[] labels = tabs.Value.Split('|');
-			GameObject[] texts = { bar.tab_text_1, bar.tab_text_2, bar.tab_text_3, bar.tab_text_4, bar.tab_text_5 };
-			for (int i = 0; i < 5; i++) texts[i].GetComponent<TextMeshProUGUI>().text = labels[i];
+			var tabNumbers = Enumerable.Range(1, 5).Where(i => labels[i - 1] != string.Empty);
+			GameObject bar = layout.prefabs[tabs.Key] = prefab("prefab " + tabs.Key, "Y directorTopBar: " + string.Join(" ", tabNumbers.Select(i => "button_" + i + " tab_text_" + i)));
+			foreach (int i in tabNumbers) child_field(bar, "tab_text_" + i).GetComponent<TextMeshProUGUI>().text = labels[i - 1];
 		}
 		battle.prefabs[3] = layout.prefabs[17];
 		battle.prefabs[4] = layout.prefabs[41];
@@ -366,10 +361,11 @@ public static class scene
 		return p;
 	}
 
+	// field, or Class.field where two scripts have one
 	static GameObject child_field(GameObject p, string field)
 	{
 		foreach (Component c in p.GetComponents<Component>())
-			if (c.GetType().GetField(field)?.GetValue(c) is GameObject go) return go;
+			if (c.GetType().GetField(field.Split('.').Last())?.GetValue(c) is GameObject go && (!field.Contains('.') || field.StartsWith(c.GetType().Name + "."))) return go;
 		throw new ArgumentException(p.name + " has no " + field);
 	}
 
@@ -390,9 +386,11 @@ public static class scene
 			spec = spec.Split(':')[0];
 		}
 		var overrides = new Dictionary<string, string>();
+		var panels = new List<string>();
 		foreach (string word in spec.Split(' ', StringSplitOptions.RemoveEmptyEntries))
 		{
 			if (word.Contains('=')) overrides[word.Split('=')[0]] = word.Split('=')[1];
+			else if (word.Contains('>')) panels.Add(word);
 			else if (word.Any(char.IsLower)) add(go, type(word));
 			else foreach (char code in word) add_code(go, code, depth);
 		}
@@ -403,6 +401,17 @@ public static class scene
 				if (f.GetValue(c) != null || (skip != null && skip.Contains(f.Name)) || (only != null && !only.Contains(f.Name) && !only.Contains(key)) || notChildren.Any(n => key.StartsWith(n))) continue;
 				string code = overrides.TryGetValue(f.Name, out string o) ? o : fields.TryGetValue(key, out string t) ? t : "";
 				f.SetValue(c, make(f.Name, code, go, depth + 1, skip?.Where(s => s.StartsWith(f.Name + ".")).Select(s => s.Substring(f.Name.Length + 1)).ToList()));
+			}
+		// as a prefab nests them: a panel holds its controls, a button its label, a slider's hover background its value
+		foreach (string panel in panels)
+			foreach (string held in panel.Split('>')[1].Split(','))
+				child_field(go, held).transform.SetParent(child_field(go, panel.Split('>')[0]).transform);
+		foreach (Component c in go.GetComponents<Component>())
+			foreach (FieldInfo f in c.GetType().GetFields().Where(f => f.FieldType == typeof(GameObject)))
+			{
+				string holder = f.Name == "hover_text" ? "hover_bg" : Regex.Replace(f.Name, "_text(_[0-9])?$", "$1");
+				if (holder != f.Name && f.GetValue(c) is GameObject held && held.transform.parent == go.transform && c.GetType().GetField(holder)?.GetValue(c) is GameObject h)
+					held.transform.SetParent(h.transform);
 			}
 		return go;
 	}

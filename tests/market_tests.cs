@@ -159,6 +159,9 @@ public class market_tests
 		{
 			var pack = g.frame<directorContentFrame>(0);
 			Assert.Equal("Best for a start\nOne time offer  ", text(pack.frame_text));
+			// the second pack lies below the first, by the first's height and the layout's 10 between frames
+			Assert.Equal(pack.GetComponent<destroyer>().height + 10, pack.transform.position.y - g.frames[1].transform.position.y);
+			Assert.True(pack.GetComponent<destroyer>().height > 0);
 			g.click(pack.frame_button_1);
 			Assert.Equal("/buy.php?buyCoins=coins_500", g.sent);
 			Assert.Contains("store: purchase of coins_500 refused (unpaid)", g.log.ToString());
