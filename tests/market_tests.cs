@@ -78,6 +78,9 @@ public class market_tests
 			search.input.GetComponent<TMPro.TMP_InputField>().text = "Dunmoor";
 			g.click(search.button1);
 			Assert.Equal("/find.php?q=Dunmoor", g.sent);
+			search.input.GetComponent<TMPro.TMP_InputField>().text = "Tom & Jerry";
+			g.click(search.button1);
+			Assert.Equal("/find.php?q=Tom%20%26%20Jerry", g.sent);
 			var kingdom = g.all<directorRanking>()[0];
 			Assert.False(kingdom.alliance_name.activeSelf);
 			g.click(kingdom.button_kingdom2);

@@ -130,9 +130,9 @@ public class popup_tests
 		{
 			g.click(child<directorPopupMessage>(g.layout.defaultCanvas).msg_button);
 			var intro = g.layout.defaultCanvas.GetComponentsInChildren<directorPopupMessage>().Single(p => p);
-			intro.input.GetComponent<InputField>().text = "Aldric";
+			intro.input.GetComponent<InputField>().text = "Aldric & Bree";
 			g.click(intro.msg_button);
-			Assert.Equal("/_specific.php?a=realms&n=Aldric", g.sent);
+			Assert.Equal("/_specific.php?a=realms&n=Aldric%20%26%20Bree", g.sent);
 			var realms = g.layout.defaultCanvas.GetComponentsInChildren<directorPopupMessage>().Single(p => p);
 			var rows = realms.scrollRect.GetComponentsInChildren<directorSimpleContent>();
 			Assert.False(rows[2].buttonObject.activeSelf);

@@ -846,7 +846,7 @@ namespace watcherClasses
 					layoutElement.GetComponent<messageFrameMover>().animate_off_screen_left(0.3f,0);
 				});
 				layoutElement.GetComponent<directorPopupMessage>().msg_button.GetComponent<Button>().onClick.AddListener(()=>{
-					layoutElement.GetComponent<directorPopupMessage>().msg_button.GetComponent<talkToServer>().downloadUrl(layoutObject.links[1]+layoutElement.GetComponent<directorPopupMessage>().input.GetComponent<InputField>().text,"1",string.Empty);
+					layoutElement.GetComponent<directorPopupMessage>().msg_button.GetComponent<talkToServer>().downloadUrl(layoutObject.links[1]+Uri.EscapeDataString(layoutElement.GetComponent<directorPopupMessage>().input.GetComponent<InputField>().text),"1",string.Empty);
 				});
 				layoutElement.GetComponent<directorPopupMessage>().msg_button_text.GetComponent<TMPro.TextMeshProUGUI>().text=layoutObject.links[0];
 				layoutElement.GetComponent<directorPopupMessage>().msg_button_optional.GetComponent<Button>().onClick.AddListener(()=>{

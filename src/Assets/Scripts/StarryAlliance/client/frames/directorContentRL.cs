@@ -233,7 +233,7 @@ public class directorContentRL: MonoBehaviour {
         this.button1_text.GetComponent<TextMeshProUGUI>().text = layoutObject.links[0];
         this.button1.GetComponent<Button>().onClick.RemoveAllListeners();
         this.button1.GetComponent<Button>().onClick.AddListener(delegate {
-            this.button1.GetComponent<talkToServer>().downloadUrl(layoutObject.links[1].ToString() + this.input.GetComponent<TMP_InputField>().text);
+            this.button1.GetComponent<talkToServer>().downloadUrl(layoutObject.links[1].ToString() + Uri.EscapeDataString(this.input.GetComponent<TMP_InputField>().text));
         });
     }
     public void populate_champion_item_bonuses(JNLayoutObject layoutObject) {
