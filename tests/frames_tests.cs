@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using TMPro;
 using UnityEngine;
@@ -70,6 +71,17 @@ public class frames_tests
 			var temple = g.frames[12].GetComponent<directorContentFrame>();
 			g.click(temple.frame_button_2);
 			Assert.Equal("/temple.php?b=2", g.sent);
+
+			// a phone set to German reads the server's decimal points all the same
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			try
+			{
+				g.go("buildings.php");
+				var gold = g.frames[9].GetComponent<directorContentFrame>().input_field.GetComponent<directorSimpleContent>();
+				Assert.Equal(0.62f, gold.iconObject.GetComponent<Image>().fillAmount);
+			}
+			finally { CultureInfo.CurrentCulture = culture; }
 		}
 	}
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -616,7 +617,7 @@ public class directorContentFrame : MonoBehaviour
         frame_title.GetComponent<TextMeshProUGUI>().text = layoutObject.texts[0];
         frame_text.GetComponent<TextMeshProUGUI>().text = layoutObject.texts[1];
         //temp float
-        float tempFloat = System.Single.Parse(layoutObject.icons[1]);
+        float tempFloat = System.Single.Parse(layoutObject.icons[1], CultureInfo.InvariantCulture);
         //temp float 2
         float tempFloat2 = 1 - (tempFloat / 100);
         //temp float 3
@@ -965,23 +966,23 @@ public class directorContentFrame : MonoBehaviour
         frame_text4.GetComponent<TextMeshProUGUI>().SetText(layoutObject.texts[4], 0);
         input_field.GetComponent<directorSimpleContent>().textObject.GetComponent<TextMeshProUGUI>().SetText(layoutObject.texts[5], 0);
         input_field.GetComponent<directorSimpleContent>().textObject2.GetComponent<TextMeshProUGUI>().SetText(layoutObject.texts[6], 0);
-        input_field.GetComponent<directorSimpleContent>().iconObject.GetComponent<Image>().fillAmount = float.Parse(layoutObject.texts[7]);
-        input_field.GetComponent<directorSimpleContent>().iconObject2.GetComponent<Image>().fillAmount = float.Parse(layoutObject.texts[8]);
+        input_field.GetComponent<directorSimpleContent>().iconObject.GetComponent<Image>().fillAmount = float.Parse(layoutObject.texts[7], CultureInfo.InvariantCulture);
+        input_field.GetComponent<directorSimpleContent>().iconObject2.GetComponent<Image>().fillAmount = float.Parse(layoutObject.texts[8], CultureInfo.InvariantCulture);
 
         input_field2.GetComponent<directorSimpleContent>().textObject.GetComponent<TextMeshProUGUI>().SetText(layoutObject.texts[9], 0);
         input_field2.GetComponent<directorSimpleContent>().textObject2.GetComponent<TextMeshProUGUI>().SetText(layoutObject.texts[10], 0);
-        input_field2.GetComponent<directorSimpleContent>().iconObject.GetComponent<Image>().fillAmount = float.Parse(layoutObject.texts[11]);
-        input_field2.GetComponent<directorSimpleContent>().iconObject2.GetComponent<Image>().fillAmount = float.Parse(layoutObject.texts[12]);
+        input_field2.GetComponent<directorSimpleContent>().iconObject.GetComponent<Image>().fillAmount = float.Parse(layoutObject.texts[11], CultureInfo.InvariantCulture);
+        input_field2.GetComponent<directorSimpleContent>().iconObject2.GetComponent<Image>().fillAmount = float.Parse(layoutObject.texts[12], CultureInfo.InvariantCulture);
 
         input_field3.GetComponent<directorSimpleContent>().textObject.GetComponent<TextMeshProUGUI>().SetText(layoutObject.texts[13], 0);
         input_field3.GetComponent<directorSimpleContent>().textObject2.GetComponent<TextMeshProUGUI>().SetText(layoutObject.texts[14], 0);
-        input_field3.GetComponent<directorSimpleContent>().iconObject.GetComponent<Image>().fillAmount = float.Parse(layoutObject.texts[15]);
-        input_field3.GetComponent<directorSimpleContent>().iconObject2.GetComponent<Image>().fillAmount = float.Parse(layoutObject.texts[16]);
+        input_field3.GetComponent<directorSimpleContent>().iconObject.GetComponent<Image>().fillAmount = float.Parse(layoutObject.texts[15], CultureInfo.InvariantCulture);
+        input_field3.GetComponent<directorSimpleContent>().iconObject2.GetComponent<Image>().fillAmount = float.Parse(layoutObject.texts[16], CultureInfo.InvariantCulture);
 
         input_field4.GetComponent<directorSimpleContent>().textObject.GetComponent<TextMeshProUGUI>().SetText(layoutObject.texts[17], 0);
         input_field4.GetComponent<directorSimpleContent>().textObject2.GetComponent<TextMeshProUGUI>().SetText(layoutObject.texts[18], 0);
-        input_field4.GetComponent<directorSimpleContent>().iconObject.GetComponent<Image>().fillAmount = float.Parse(layoutObject.texts[19]);
-        input_field4.GetComponent<directorSimpleContent>().iconObject2.GetComponent<Image>().fillAmount = float.Parse(layoutObject.texts[20]);
+        input_field4.GetComponent<directorSimpleContent>().iconObject.GetComponent<Image>().fillAmount = float.Parse(layoutObject.texts[19], CultureInfo.InvariantCulture);
+        input_field4.GetComponent<directorSimpleContent>().iconObject2.GetComponent<Image>().fillAmount = float.Parse(layoutObject.texts[20], CultureInfo.InvariantCulture);
 
         gameObject.GetComponent<recycleGameObject>().height = 178;
     }
@@ -1033,7 +1034,7 @@ public class directorContentFrame : MonoBehaviour
             shadow.SetActive(true);
             frame_icon2.SetActive(false);
             //temp float
-            float tempFloat = System.Single.Parse(layoutObject.icons[1]);
+            float tempFloat = System.Single.Parse(layoutObject.icons[1], CultureInfo.InvariantCulture);
             //temp float 2
             float tempFloat2 = 1 - (tempFloat / 100);
             //temp float 3
