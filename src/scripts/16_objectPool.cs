@@ -23,6 +23,8 @@ public class objectPool : MonoBehaviour
 	public recycleGameObject NextObject(Vector3 pos)
 	{
 		recycleGameObject instance = null;
+		//Instances destroyed with the object that held them (a popup's unit rows) are gone for good
+		poolInstances.RemoveAll(go => go == null);
 		foreach(recycleGameObject go in poolInstances)
 		{
 			//If we can find an inactive instance in the pool, take it and move it to the passed position
