@@ -1,5 +1,6 @@
 // Stand-in for the game's server: listens on 127.0.0.1 only and answers GET /page.php?query with
-// DIR/<page.php?query>.json where that file exists, else DIR/<page.php>.json, else 404; prints each request line.
+// DIR/<page.php?query>.json where that file exists, else DIR/<page.php>.json, else 404 (nothing outside DIR);
+// prints each request line.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -56,8 +57,9 @@ public class server
 			Console.WriteLine(context.Request.HttpMethod + " " + raw);
 			string file = Path.Combine(pages, page + ".json");
 			if (!File.Exists(file)) file = Path.Combine(pages, page.Split('?')[0] + ".json");
-			byte[] body = Encoding.UTF8.GetBytes(File.Exists(file) ? File.ReadAllText(file) : "not found");
-			context.Response.StatusCode = File.Exists(file) ? 200 : 404;
+			bool found = File.Exists(file) && Path.GetFullPath(file).StartsWith(Path.GetFullPath(pages) + Path.DirectorySeparatorChar);
+			byte[] body = Encoding.UTF8.GetBytes(found ? File.ReadAllText(file) : "not found");
+			context.Response.StatusCode = found ? 200 : 404;
 			context.Response.ContentType = "application/json";
 			context.Response.OutputStream.Write(body, 0, body.Length);
 			context.Response.Close();
