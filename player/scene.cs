@@ -21,7 +21,7 @@ public static class scene
 	static readonly string[] fieldTable = {
 		"armyManager: melee1=@cell melee2=@cell melee3=@cell melee4=@cell ranged1=@cell ranged2=@cell ranged3=@cell ranged4=@cell special1=@cell special2=@cell special3=@cell special4=@cell icon=I title=T",
 		"battleManager: general_bottom=@general general_top=@general",
-		"chatManager: button=B button2=B button3=B color_overlay=I frame_tile=I icon=I input_field=FP text=T text2=T text3=T text4=T text5=T text6=T",
+		"chatManager: button=B button2=B button3=B color_overlay=I frame_tile=I icon=I input_field=P text=T text2=T text3=T text4=T text5=T text6=T",
 		"directorChampionInventory: champion_icon=I slot_1_image=@slot slot_2_image=@slot slot_3_image=@slot slot_4_image=@slot slot_5_image=@slot slot_6_image=@slot slot_7_image=@slot slot_8_image=@slot",
 		"directorChampionProfile: frame_icon=I",
 		"directorChatFrame: chat_box_text=T",
@@ -318,7 +318,7 @@ public static class scene
 		if (chat.input_field != null)
 		{
 			UnityEventTools.AddPersistentListener(chat.button.GetComponent<Button>().onClick, chat.send_chat_message);
-			UnityEventTools.AddVoidPersistentListener(chat.input_field.GetComponent<InputField>().onValueChanged, chat.prep_input);
+			UnityEventTools.AddVoidPersistentListener(chat.input_field.GetComponent<TMP_InputField>().onValueChanged, chat.prep_input);
 		}
 		foreach (GameObject target in new[] { chat.text4, chat.input_field }.Where(t => t != null))
 		{

@@ -142,7 +142,7 @@ public class controls_tests
 			chat.input_field.GetComponent<TMP_InputField>().text = "Hi all & welcome";
 			g.click(chat.button);
 			Assert.Equal("/chat_do.php?post=Hi%20all%20%26%20welcome", g.sent);
-			chat.input_field.GetComponent<InputField>().text = "a\n\n";
+			chat.input_field.GetComponent<TMP_InputField>().text = "a\n\n";
 			Assert.Contains("found!", g.log.ToString());
 		}
 	}

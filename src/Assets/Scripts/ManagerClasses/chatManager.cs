@@ -247,9 +247,9 @@ public class chatManager : MonoBehaviour
 
     public void prep_input()
     {
-        if(input_field.GetComponent<InputField>().text.Length >= 2)
+        if(input_field.GetComponent<TMP_InputField>().text.Length >= 2)
         {
-            if(input_field.GetComponent<InputField>().text.Substring(input_field.GetComponent<InputField>().text.Length - 2, 2) == "\n\n")
+            if(input_field.GetComponent<TMP_InputField>().text.Substring(input_field.GetComponent<TMP_InputField>().text.Length - 2, 2) == "\n\n")
             {
                 Debug.Log("found!");
             }
