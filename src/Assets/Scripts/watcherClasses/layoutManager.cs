@@ -149,8 +149,8 @@ namespace watcherClasses
 				{
 					currentPosition=(int)(vault.data.cameraSize*2)-(int)((float)105*((vault.data.cameraSize*2)/(float)960));
 				}
-				Image testBG = go_main_bg.GetComponent<Image>();
-				testBG.rectTransform.sizeDelta = new Vector2(640,(float)(int)Mathf.Ceil((float)((currentPosition+100)/(float)208D))*208);
+				Image mainBG = go_main_bg.GetComponent<Image>();
+				mainBG.rectTransform.sizeDelta = new Vector2(640,(float)(int)Mathf.Ceil((float)((currentPosition+100)/(float)208D))*208);
 				scrollContent.GetComponent<RectTransform>().sizeDelta = new Vector2(640,currentPosition);
 				scrollView.GetComponent<RectTransform>().sizeDelta = new Vector2(640,(vault.data.cameraSize*2)-153);
 				gameObject.GetComponent<talkToServer>().dbg("scrollContent height:"+scrollContent.GetComponent<RectTransform>().sizeDelta.y,string.Empty);
@@ -598,16 +598,16 @@ namespace watcherClasses
 		}
 		private void processAction(JNLayoutObject layoutObject)
 		{
-			GameObject xx = vault.data.objectPointer1;
+			GameObject pointer = vault.data.objectPointer1;
 			if(layoutObject.texts[0]=="2")
 			{
-				xx = vault.data.objectPointer2;
+				pointer = vault.data.objectPointer2;
 			}
 			else if(layoutObject.texts[0]=="3")
 			{
-				xx = vault.data.objectPointer3;
+				pointer = vault.data.objectPointer3;
 			}
-			xx.GetComponent(layoutObject.texts[1]).SendMessage(layoutObject.texts[2],layoutObject);
+			pointer.GetComponent(layoutObject.texts[1]).SendMessage(layoutObject.texts[2],layoutObject);
 		}
 		private void spawnObject(JNLayoutObject layoutObject, string directorClass, string directorMethod, int elementHeight, int objectPointer=0)
 		{

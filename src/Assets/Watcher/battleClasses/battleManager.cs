@@ -543,16 +543,16 @@ namespace battleClasses
 
         public void apply_losses(GameObject target, int losses)
         {
-            int msg = int.Parse(target.GetComponent<directorSimpleContent>().textObject.GetComponent<TextMeshProUGUI>().text);
-            msg = target.GetComponent<directorSimpleContent>().storedValue2;
-            int newMsg = msg - losses;
+            int count = int.Parse(target.GetComponent<directorSimpleContent>().textObject.GetComponent<TextMeshProUGUI>().text);
+            count = target.GetComponent<directorSimpleContent>().storedValue2;
+            int newCount = count - losses;
 
             if (losses > 0)
             {
                 target.GetComponent<directorSimpleContent>().textObject.GetComponent<TextMeshProUGUI>().color = new Vector4(1f, 0f, 0f, 1f);
             }
-            StartCoroutine(unit_count_drop(target, msg, newMsg));
-            target.GetComponent<directorSimpleContent>().storedValue2 = newMsg;
+            StartCoroutine(unit_count_drop(target, count, newCount));
+            target.GetComponent<directorSimpleContent>().storedValue2 = newCount;
         }
 
         private IEnumerator unit_count_drop(GameObject target, int initialCount, int targetCount)
@@ -808,11 +808,11 @@ namespace battleClasses
 
                 if (action[nextStep].actionType == 3)
                 {
-                    int qq = 0;
+                    int i = 0;
                     foreach (int id in action[nextStep].targets)
                     {
-                        apply_losses(unitPointer[id], action[nextStep].losses[qq]);
-                        qq++;
+                        apply_losses(unitPointer[id], action[nextStep].losses[i]);
+                        i++;
                     }
                     battleGo = true;
 

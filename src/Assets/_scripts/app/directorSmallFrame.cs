@@ -58,11 +58,11 @@ public class directorSmallFrame : MonoBehaviour {
 		int small_frame_width = 490;
 		int small_frame_height = 100;
 		int text_height = 0;
-		string zwracany_tekst=string.Empty;
+		string log_text=string.Empty;
 
-		zwracany_tekst = layoutObject.texts[0].Replace("\\n","\n");
-		zwracany_tekst = zwracany_tekst.Replace("\\r",string.Empty);
-		small_frame_text.GetComponent<TextMeshProUGUI>().text = zwracany_tekst;
+		log_text = layoutObject.texts[0].Replace("\\n","\n");
+		log_text = log_text.Replace("\\r",string.Empty);
+		small_frame_text.GetComponent<TextMeshProUGUI>().text = log_text;
 
 		text_height = (int)small_frame_text.GetComponent<TextMeshProUGUI>().preferredHeight;
 		small_frame_text.GetComponent<TextMeshProUGUI> ().rectTransform.sizeDelta = new Vector2 (small_frame_width, text_height);
@@ -316,28 +316,28 @@ public class directorSmallFrame : MonoBehaviour {
 
 		int position = (int)gameObject.transform.position.y;
 		int small_frame_height = 54;
-		int zmiennax=18;
-		int zmiennay=7;
+		int icon_x=18;
+		int icon_y=7;
 		int counter_icons=0;
 
 		foreach(string simpletext in layoutObject.icons){
-			if (zmiennax > 582) {
-				zmiennax = 18;
-				zmiennay = zmiennay + 47;
+			if (icon_x > 582) {
+				icon_x = 18;
+				icon_y = icon_y + 47;
 			}
 
-			Vector3 position2 = new Vector3 (zmiennax, position-zmiennay, 0f);
+			Vector3 position2 = new Vector3 (icon_x, position-icon_y, 0f);
 			var group = objectManager.Instantiate (prefabs[0], position2, gameObject);
 			group.GetComponent<Image> ().overrideSprite = Resources.Load<Sprite>("images/icons/"+simpletext);
 			counter_icons++;
-			zmiennax=zmiennax+47;
+			icon_x=icon_x+47;
 		}
 
-		small_frame_tile.GetComponent<Image>().rectTransform.sizeDelta = new Vector2(620, zmiennay+40+7);
-		button1.GetComponent<Image>().rectTransform.sizeDelta = new Vector2(620, zmiennay+40+7);
+		small_frame_tile.GetComponent<Image>().rectTransform.sizeDelta = new Vector2(620, icon_y+40+7);
+		button1.GetComponent<Image>().rectTransform.sizeDelta = new Vector2(620, icon_y+40+7);
 		button1.transform.SetSiblingIndex (100);
 
-		small_frame_height = zmiennay+40+7+2;
+		small_frame_height = icon_y+40+7+2;
 		gameObject.GetComponent<recycleGameObject>().height = small_frame_height;
 	}
 

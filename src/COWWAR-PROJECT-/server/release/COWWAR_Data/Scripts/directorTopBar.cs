@@ -103,17 +103,17 @@ public class directorTopBar : MonoBehaviour
         default_ranking.Add("");
     }
 
-    public void override_links(List<string> links, int prefeabId)
+    public void override_links(List<string> links, int prefabId)
     {
         List<string> default_links = default_home;
         
-        if (prefeabId == 0)
+        if (prefabId == 0)
             default_links = default_home;
-        else if (prefeabId == 18)
+        else if (prefabId == 18)
             default_links = default_kingdom;
-        else if (prefeabId == 27)
+        else if (prefabId == 27)
             default_links = default_champion;
-        else if (prefeabId == 31)
+        else if (prefabId == 31)
         {
             default_world.Add("world.php");
             default_world.Add("world_events.php");
@@ -122,15 +122,15 @@ public class directorTopBar : MonoBehaviour
             default_world.Add("");
             default_links = default_world;
         }
-        else if (prefeabId == 34)
+        else if (prefabId == 34)
             default_links = default_alliance;
-        else if (prefeabId == 35)
+        else if (prefabId == 35)
             default_links = default_discoveries;
-        else if (prefeabId == 53)
+        else if (prefabId == 53)
             default_links = default_buildings;
-        else if (prefeabId == 100)
+        else if (prefabId == 100)
             default_links = default_kingdom_view;
-        else if (prefeabId == 102)
+        else if (prefabId == 102)
             default_links = default_ranking;
 
 

@@ -616,12 +616,9 @@ public class directorContentFrame : MonoBehaviour
         frame_icon.GetComponent<Image>().overrideSprite = Resources.Load<Sprite>("images/icons/" + layoutObject.icons[0]);
         frame_title.GetComponent<TextMeshProUGUI>().text = layoutObject.texts[0];
         frame_text.GetComponent<TextMeshProUGUI>().text = layoutObject.texts[1];
-        //temp float
-        float tempFloat = System.Single.Parse(layoutObject.icons[1], CultureInfo.InvariantCulture);
-        //temp float 2
-        float tempFloat2 = 1 - (tempFloat / 100);
-        //temp float 3
-        float tempFloat3 = (430*tempFloat2)*-1;
+        float percent = System.Single.Parse(layoutObject.icons[1], CultureInfo.InvariantCulture);
+        float remaining = 1 - (percent / 100);
+        float bar_offset = (430*remaining)*-1;
         if (layoutObject.icons[2] == "1")
         {
             icon_border.GetComponent<Image>().overrideSprite = Resources.Load<Sprite>("images/interface/border_brown");
@@ -637,7 +634,7 @@ public class directorContentFrame : MonoBehaviour
             frame_bottom.GetComponent<Image>().overrideSprite = Resources.Load<Sprite>("images/interface/frames/content_frame_bottom");
         }
         progress_bar.GetComponent<Image>().rectTransform.offsetMin = new Vector2(0, 0);
-        progress_bar.GetComponent<Image>().rectTransform.offsetMax = new Vector2(tempFloat3, 0);
+        progress_bar.GetComponent<Image>().rectTransform.offsetMax = new Vector2(bar_offset, 0);
 
         frame_button_text_1.GetComponent<TextMeshProUGUI>().text = layoutObject.links[0];
         frame_button_1.GetComponent<Button>().onClick.RemoveAllListeners();
@@ -1033,15 +1030,12 @@ public class directorContentFrame : MonoBehaviour
             frame_text4.SetActive(false);
             shadow.SetActive(true);
             frame_icon2.SetActive(false);
-            //temp float
-            float tempFloat = System.Single.Parse(layoutObject.icons[1], CultureInfo.InvariantCulture);
-            //temp float 2
-            float tempFloat2 = 1 - (tempFloat / 100);
-            //temp float 3
-            float tempFloat3 = (progress_width * tempFloat2) * -1;
+            float percent = System.Single.Parse(layoutObject.icons[1], CultureInfo.InvariantCulture);
+            float remaining = 1 - (percent / 100);
+            float bar_offset = (progress_width * remaining) * -1;
 
             progress_bar.GetComponent<Image>().rectTransform.offsetMin = new Vector2(0, 0);
-            progress_bar.GetComponent<Image>().rectTransform.offsetMax = new Vector2(tempFloat3, 0);
+            progress_bar.GetComponent<Image>().rectTransform.offsetMax = new Vector2(bar_offset, 0);
             frame_text.GetComponent<TextMeshProUGUI>().SetText(layoutObject.texts[2], 0);
 
             bot = 55;
