@@ -13,10 +13,6 @@ public class directorMessageRow : MonoBehaviour
 	public GameObject button_text;
 	public GameObject shadow;
 
-	public directorMessageRow()
-	{
-	}
-
 	public int populate_row(string icon, string text, int msgType = 0)
 	{
 		int result = 0;

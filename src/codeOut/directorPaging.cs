@@ -8,10 +8,6 @@ public class directorPaging : MonoBehaviour
 	public GameObject arrow_left;
 	public GameObject arrow_right;
 
-	public directorPaging()
-	{
-	}
-
 	public void set_links(JNLayoutObject layoutObject)
 	{
 		arrow_left.GetComponent<Button>().onClick.RemoveAllListeners();

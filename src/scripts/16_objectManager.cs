@@ -17,7 +17,7 @@ public class objectManager {
 		}
 		else
 		{
-			newGameObject = (GameObject)UnityEngine.Object.Instantiate(prefab);
+			newGameObject = UnityEngine.Object.Instantiate(prefab);
 		}
 		
 		newGameObject.transform.SetParent(parent.transform);

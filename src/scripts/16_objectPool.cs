@@ -9,7 +9,7 @@ public class objectPool : MonoBehaviour
 	//Create a new instance of this.prefab
 	private recycleGameObject CreateInstance(Vector3 pos)
 	{
-		recycleGameObject newInstance = (recycleGameObject)UnityEngine.Object.Instantiate(this.prefab);
+		recycleGameObject newInstance = UnityEngine.Object.Instantiate(this.prefab);
 		newInstance.transform.position = pos;
 		poolInstances.Add(newInstance);
 		

@@ -132,9 +132,9 @@ namespace armyClasses
 
 		public void update_position(JNLayoutObject layoutObject)
         {
-			objectMap[layoutObject.texts[3]].GetComponent<directorSimpleContent>().iconObject3.GetComponent<directorSimpleContent>().textObject.GetComponent<TextMeshProUGUI>().SetText(layoutObject.texts[4] + string.Empty, 0);
-			objectMap[layoutObject.texts[3]].GetComponent<directorSimpleContent>().textObject.GetComponent<TextMeshProUGUI>().SetText(layoutObject.texts[5] + string.Empty, 0);
-			vault.data.objectPointer2.GetComponent<directorSimpleContent>().textObject.GetComponent<TextMeshProUGUI>().SetText(layoutObject.texts[6] + string.Empty, 0);
+			objectMap[layoutObject.texts[3]].GetComponent<directorSimpleContent>().iconObject3.GetComponent<directorSimpleContent>().textObject.GetComponent<TextMeshProUGUI>().SetText(layoutObject.texts[4], 0);
+			objectMap[layoutObject.texts[3]].GetComponent<directorSimpleContent>().textObject.GetComponent<TextMeshProUGUI>().SetText(layoutObject.texts[5], 0);
+			vault.data.objectPointer2.GetComponent<directorSimpleContent>().textObject.GetComponent<TextMeshProUGUI>().SetText(layoutObject.texts[6], 0);
 		}
 	}
 }

@@ -8,15 +8,4 @@ public class buy : MonoBehaviour
     {
         vault.data.watcherObject.GetComponent<MyIAPManager>().OnPurchaseClicked("T1");
     }
-    // Start is called before the first frame update
-    void Start()
-    {
-        
-    }
-
-    // Update is called once per frame
-    void Update()
-    {
-        
-    }
 }

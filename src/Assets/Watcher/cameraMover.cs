@@ -19,10 +19,6 @@ public class cameraMover : MonoBehaviour
 
     private bool scrolling;
 
-    // Use this for initialization
-    void Start()
-    {
-    }
     private void setupBounds()
     {
         if (viewHeight == 0)
@@ -45,8 +41,6 @@ public class cameraMover : MonoBehaviour
 
     public bool ScrollController()
     {
-        bool scrolling=false;
-
         setupBounds();
       
 
@@ -69,7 +63,7 @@ public class cameraMover : MonoBehaviour
         }
 
         this.gameObject.transform.position = scrollPosition;
-        return scrolling;
+        return false;
     }
     
     private void SpringToEdge()
@@ -108,7 +102,6 @@ public class cameraMover : MonoBehaviour
             if (Input.GetTouch(0).phase == TouchPhase.Moved)
             {
                 Vector2 touchDeltaPosition = Input.GetTouch(0).deltaPosition;
-                float firstPoint = this.gameObject.transform.position.y - touchDeltaPosition.y * speed;
 
                 if ((this.gameObject.transform.position.y - touchDeltaPosition.y * speed) < vault.data.cameraMax)
                 {

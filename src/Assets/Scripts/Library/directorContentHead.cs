@@ -69,7 +69,7 @@ public class directorContentHead : MonoBehaviour
 		{
 			targetText.SetActive(false);
 		}
-		else if (!targetText.activeSelf)
+		else
 		{
 			targetText.SetActive(true);
 		}

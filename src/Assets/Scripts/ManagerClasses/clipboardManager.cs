@@ -83,8 +83,6 @@ public class clipboardManager : MonoBehaviour, IPointerEnterHandler, IPointerExi
 
     IEnumerator remove_with_delay(GameObject popupText)
     {
-        float defaultWidth = (float)(640 * vault.data.cameraScale);
-
         yield return new WaitForSeconds(1);
 
         popupText.GetComponent<messageFrameMover>().animate_off_screen_left(.3f, 1);

@@ -27,22 +27,18 @@ public class effectsManager : MonoBehaviour
     // Creates an effect at position
     public void StaticSpawn(int id, Vector3 position)
     {
-        System.Random rand = new System.Random();
-
-        UnityEngine.Object inst = Instantiate(MagicEffects[id], position, MagicEffects[id].transform.rotation);
+        Instantiate(MagicEffects[id], position, MagicEffects[id].transform.rotation);
     }
 
     // Creates an effect at position and then makes it follow the direction you specified
     public void DirectionalSpawn(int id, Vector3 position, Vector3 direction)
     {
-        System.Random rand = new System.Random();
-
         if (id == 0)
         {
             position = new Vector3(200, 100, -20);
         }
 
-        GameObject instance = (GameObject)Instantiate(MagicEffects[id], position, MagicEffects[id].transform.rotation);
+        GameObject instance = Instantiate(MagicEffects[id], position, MagicEffects[id].transform.rotation);
 
         //Sets the instance's direction to be the normalized version of the direction you specify
         instance.transform.forward = direction.normalized;
@@ -54,8 +50,6 @@ public class effectsManager : MonoBehaviour
     {
         Vector3 position = new Vector3(position_x, position_y, position_z);
         Vector3 direction = new Vector3(direction_x, direction_y, direction_z);
-
-        System.Random rand = new System.Random();
 
         Debug.Log("pos: " + vault.data.cameraSize); //get the distance from camera to player, we need to get the canvas in the future because the player might switch positions
 

@@ -120,9 +120,9 @@ namespace watcherClasses
 			if(act.Map.tab[0]!=-1)
 			{
 				d.position = new Vector3(320,(currentPosition*-1),0);
-				GameObject topBar = objectManager.Instantiate(prefabs[(int)act.Map.tab[0]],d.position,defaultCanvas);
+				GameObject topBar = objectManager.Instantiate(prefabs[act.Map.tab[0]],d.position,defaultCanvas);
 				topBar.GetComponent<directorTopBar>().adjust_colors(act.Map.tab);
-				topBar.GetComponent<directorTopBar>().override_links(vault.data.override_tab,(int)act.Map.tab[0]);
+				topBar.GetComponent<directorTopBar>().override_links(vault.data.override_tab,act.Map.tab[0]);
 				currentPosition+=42;
 			}
 			
@@ -712,7 +712,6 @@ namespace watcherClasses
 		private void spawnInitialMessageRed(JNLayoutObject layoutObject)
 		{
 			int objectHeight = 200;
-			float fixedPosition = ((Screen.height-(716*vault.data.cameraScale))/2)*-1;
 			GameObject layoutElement = objectManager.Instantiate(prefabs[layoutObject.prefab],new Vector3(320,(250*-1),0),scrollContent);
 			layoutElement.GetComponent<directorInitialMessageRed>().populate_message(layoutObject);
 			currentPosition+=objectHeight;
@@ -721,7 +720,7 @@ namespace watcherClasses
 		{
 			int objectHeight = 200;
 			float fixedPosition = ((Screen.height-(916*vault.data.cameraScale))/2)*-1;
-			GameObject layoutElement = objectManager.Instantiate(prefabs[layoutObject.prefab],new Vector3(320,(fixedPosition),0),scrollContent);
+			objectManager.Instantiate(prefabs[layoutObject.prefab],new Vector3(320,(fixedPosition),0),scrollContent);
 			currentPosition+=objectHeight;
 		}
 		private void spawnInitialPickRace(JNLayoutObject layoutObject)

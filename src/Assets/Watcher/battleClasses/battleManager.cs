@@ -494,7 +494,6 @@ namespace battleClasses
                 xCrd[4] = 66 + 3 * 112;
             }
 
-            px = 66;
             px = xCrd[unit_no];
 
             py = yCrd[row];
@@ -543,8 +542,7 @@ namespace battleClasses
 
         public void apply_losses(GameObject target, int losses)
         {
-            int count = int.Parse(target.GetComponent<directorSimpleContent>().textObject.GetComponent<TextMeshProUGUI>().text);
-            count = target.GetComponent<directorSimpleContent>().storedValue2;
+            int count = target.GetComponent<directorSimpleContent>().storedValue2;
             int newCount = count - losses;
 
             if (losses > 0)
@@ -718,10 +716,7 @@ namespace battleClasses
 
         private IEnumerator spectacular_effects()
         {
-            Vector3 position = new Vector3(200, -600, 10);
-            Vector3 direction = new Vector3(100, -400, -700);
-
-            position = new Vector3(100, midScreen * -1 - 150, 10);
+            Vector3 position = new Vector3(100, midScreen * -1 - 150, 10);
             gameObject.GetComponent<effectsManager>().StaticSpawn(0, position);
             yield return new WaitForSeconds(.5f);
 
@@ -733,7 +728,7 @@ namespace battleClasses
             gameObject.GetComponent<effectsManager>().StaticSpawn(0, position);
 
             position = new Vector3(200, -600, -10);
-            direction = new Vector3(100, -400, -700);
+            Vector3 direction = new Vector3(100, -400, -700);
             gameObject.GetComponent<effectsManager>().DirectionalSpawn(1, position, direction);
 
             yield return new WaitForSeconds(.5f);
@@ -767,10 +762,8 @@ namespace battleClasses
             vault.data.soundManager.GetComponent<soundController>().StopSoundWithTransition(4);
 
             Vector3 innerlocus = new Vector3(Screen.width / 2, Screen.height * .95f, 0);
-            float i = Screen.height * .95f;
 
-            JNLayoutObject replayLink = new JNLayoutObject();
-            replayLink = summary_object;
+            JNLayoutObject replayLink = summary_object;
 
 
             GameObject dialog = objectManager.Instantiate(prefabs[replayLink.prefab], innerlocus, uiCanvas);

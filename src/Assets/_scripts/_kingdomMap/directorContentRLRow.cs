@@ -12,10 +12,6 @@ public class directorContentRLRow : MonoBehaviour
     public GameObject row_icon;
     public GameObject row_shadow;
     
-    public directorContentRLRow ()
-    {
-    }
-    
     public int populate (string text, string icon = "")
     {
         int text_width = 590;

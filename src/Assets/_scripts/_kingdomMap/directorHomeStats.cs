@@ -25,10 +25,6 @@ public class directorHomeStats : MonoBehaviour
     public GameObject stats_c3_5;
     public GameObject stats_c3_6;
     
-    public directorHomeStats ()
-    {
-    }
-    
     public void populate_stats_frame (watcherClasses.JNLayoutObject layoutObject)
     {
         // ASSETS

@@ -19,10 +19,6 @@ public class directorInitial : MonoBehaviour
     public GameObject input_field;
     public GameObject input_field2;
     
-    public directorInitial ()
-    {
-    }
-    
     public void populate_login (watcherClasses.JNLayoutObject layoutObject)
     {
         // buttons

@@ -14,10 +14,6 @@ public class directorInitialCreateKingdom : MonoBehaviour
     public GameObject input_field;
     public GameObject input_placeholder;
     
-    public directorInitialCreateKingdom ()
-    {
-    }
-    
     public void populate_message (watcherClasses.JNLayoutObject layoutObject)
     {
         // buttons

@@ -7,10 +7,6 @@ public class directorInitialMessageRed : MonoBehaviour
 {
     public GameObject text;
     
-    public directorInitialMessageRed ()
-    {
-    }
-    
     public void populate_message (watcherClasses.JNLayoutObject layoutObject)
     {
         text.GetComponent <TextMeshProUGUI>().text = layoutObject.texts[0];

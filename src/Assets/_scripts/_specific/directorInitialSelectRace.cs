@@ -21,10 +21,6 @@ public class directorInitialSelectRace : MonoBehaviour
     public GameObject title;
     public GameObject frame_icon;
     
-    public directorInitialSelectRace ()
-    {
-    }
-    
     public void populate_message (watcherClasses.JNLayoutObject layoutObject)
     {
         // buttons

@@ -91,7 +91,7 @@ public class directorContentRL: MonoBehaviour {
             this.button1.SetActive(true);
             this.button1_text.GetComponent<TextMeshProUGUI>().text = layoutObject.links[0];
             this.button1.GetComponent<Button>().onClick.AddListener(delegate {
-                this.button1.GetComponent<talkToServer>().downloadUrl(layoutObject.links[1].ToString());
+                this.button1.GetComponent<talkToServer>().downloadUrl(layoutObject.links[1]);
             });
             height_start += 50;
         }
@@ -99,7 +99,7 @@ public class directorContentRL: MonoBehaviour {
             this.button2.SetActive(true);
             this.button2_text.GetComponent<TextMeshProUGUI>().text = layoutObject.links[2];
             this.button2.GetComponent<Button>().onClick.AddListener(delegate {
-                this.button2.GetComponent<talkToServer>().downloadUrl(layoutObject.links[3].ToString());
+                this.button2.GetComponent<talkToServer>().downloadUrl(layoutObject.links[3]);
             });
             this.button1.transform.position += new Vector3(-110, 0, 0);
             this.button2.transform.position += new Vector3(110, 0, 0);
@@ -124,7 +124,7 @@ public class directorContentRL: MonoBehaviour {
             this.button1.GetComponent<Image>().overrideSprite = Resources.Load<Sprite>("images/interface/button_hod_" + colour_list[3]);
             this.button1_text.GetComponent<TextMeshProUGUI>().text = layoutObject.texts[0];
             this.button1.GetComponent<Button>().onClick.AddListener(delegate {
-                this.button1.GetComponent<talkToServer>().downloadUrl(layoutObject.links[0].ToString());
+                this.button1.GetComponent<talkToServer>().downloadUrl(layoutObject.links[0]);
             });
         }
         this.gameObject.GetComponent<recycleGameObject>().height = (105);
@@ -142,7 +142,7 @@ public class directorContentRL: MonoBehaviour {
         this.button1.GetComponent<Button>().onClick.RemoveAllListeners();
         this.button1_text.GetComponent<TextMeshProUGUI>().text = layoutObject.links[0];
         this.button1.GetComponent<Button>().onClick.AddListener(delegate {
-            this.button1.GetComponent<talkToServer>().downloadUrl(layoutObject.links[1].ToString());
+            this.button1.GetComponent<talkToServer>().downloadUrl(layoutObject.links[1]);
         });
         this.text.GetComponent<TextMeshProUGUI>().text = layoutObject.texts[0];
         this.icon.GetComponent<Image>().overrideSprite = Resources.Load<Sprite>("images/icons/" + layoutObject.icons[0]);
@@ -200,7 +200,7 @@ public class directorContentRL: MonoBehaviour {
             this.button1.SetActive(true);
             this.button1_text.GetComponent<TextMeshProUGUI>().SetText(layoutObject.links[0], 0);
             this.button1.GetComponent<Button>().onClick.AddListener(delegate {
-                this.button1.GetComponent<talkToServer>().downloadUrl(layoutObject.links[1].ToString());
+                this.button1.GetComponent<talkToServer>().downloadUrl(layoutObject.links[1]);
             });
         } else {
             this.button1.SetActive(false);
@@ -210,7 +210,7 @@ public class directorContentRL: MonoBehaviour {
             this.button2.SetActive(true);
             this.button2_text.GetComponent<TextMeshProUGUI>().SetText(layoutObject.links[2], 0);
             this.button2.GetComponent<Button>().onClick.AddListener(delegate {
-                this.button1.GetComponent<talkToServer>().downloadUrl(layoutObject.links[3].ToString());
+                this.button1.GetComponent<talkToServer>().downloadUrl(layoutObject.links[3]);
             });
         } else {
             this.button2.SetActive(false);
@@ -233,7 +233,7 @@ public class directorContentRL: MonoBehaviour {
         this.button1_text.GetComponent<TextMeshProUGUI>().text = layoutObject.links[0];
         this.button1.GetComponent<Button>().onClick.RemoveAllListeners();
         this.button1.GetComponent<Button>().onClick.AddListener(delegate {
-            this.button1.GetComponent<talkToServer>().downloadUrl(layoutObject.links[1].ToString() + Uri.EscapeDataString(this.input.GetComponent<TMP_InputField>().text));
+            this.button1.GetComponent<talkToServer>().downloadUrl(layoutObject.links[1] + Uri.EscapeDataString(this.input.GetComponent<TMP_InputField>().text));
         });
     }
     public void populate_champion_item_bonuses(JNLayoutObject layoutObject) {
@@ -266,10 +266,10 @@ public class directorContentRL: MonoBehaviour {
         if (layoutObject.links[0] != string.Empty) {
             this.button1.SetActive(true);
             this.button1.GetComponent<Button>().onClick.RemoveAllListeners();
-            this.button1.GetComponent<Image>().overrideSprite = Resources.Load<Sprite>("images/interface/button_hod_" + colour_list[int.Parse(layoutObject.links[1].ToString())]);
+            this.button1.GetComponent<Image>().overrideSprite = Resources.Load<Sprite>("images/interface/button_hod_" + colour_list[int.Parse(layoutObject.links[1])]);
             this.button1_text.GetComponent<TextMeshProUGUI>().SetText(layoutObject.links[0], 0);
             this.button1.GetComponent<Button>().onClick.AddListener(delegate {
-                this.button1.GetComponent<talkToServer>().downloadUrl(layoutObject.links[2].ToString());
+                this.button1.GetComponent<talkToServer>().downloadUrl(layoutObject.links[2]);
             });
             this.text.transform.localPosition = new Vector3(-20, -54, 0);
         } else {
@@ -278,7 +278,7 @@ public class directorContentRL: MonoBehaviour {
         }
         if ((layoutObject.links.Count) == 4) {
             this.button2.GetComponent<Button>().onClick.AddListener(delegate {
-                this.button2.GetComponent<talkToServer>().downloadUrl(layoutObject.links[3].ToString());
+                this.button2.GetComponent<talkToServer>().downloadUrl(layoutObject.links[3]);
             });
         }
     }
@@ -291,10 +291,10 @@ public class directorContentRL: MonoBehaviour {
         if (layoutObject.links[0] != string.Empty) {
             this.button1.SetActive(true);
             this.button1.GetComponent<Button>().onClick.RemoveAllListeners();
-            this.button1.GetComponent<Image>().overrideSprite = Resources.Load<Sprite>("images/interface/button_hod_" + colour_list[int.Parse(layoutObject.links[1].ToString())]);
+            this.button1.GetComponent<Image>().overrideSprite = Resources.Load<Sprite>("images/interface/button_hod_" + colour_list[int.Parse(layoutObject.links[1])]);
             this.button1_text.GetComponent<TextMeshProUGUI>().text = layoutObject.links[0];
             this.button1.GetComponent<Button>().onClick.AddListener(delegate {
-                this.button1.GetComponent<talkToServer>().downloadUrl(layoutObject.links[2].ToString());
+                this.button1.GetComponent<talkToServer>().downloadUrl(layoutObject.links[2]);
             });
         } else {
             this.button1.SetActive(false);
@@ -302,10 +302,10 @@ public class directorContentRL: MonoBehaviour {
         if (layoutObject.links[3] != string.Empty) {
             this.button2.SetActive(true);
             this.button2.GetComponent<Button>().onClick.RemoveAllListeners();
-            this.button2.GetComponent<Image>().overrideSprite = Resources.Load<Sprite>("images/interface/button_hod_" + colour_list[int.Parse(layoutObject.links[4].ToString())]);
+            this.button2.GetComponent<Image>().overrideSprite = Resources.Load<Sprite>("images/interface/button_hod_" + colour_list[int.Parse(layoutObject.links[4])]);
             this.button2_text.GetComponent<TextMeshProUGUI>().text = layoutObject.links[3];
             this.button2.GetComponent<Button>().onClick.AddListener(delegate {
-                this.button2.GetComponent<talkToServer>().downloadUrl(layoutObject.links[5].ToString());
+                this.button2.GetComponent<talkToServer>().downloadUrl(layoutObject.links[5]);
             });
         } else {
             this.button2.SetActive(false);
@@ -313,10 +313,10 @@ public class directorContentRL: MonoBehaviour {
         if (layoutObject.links[6] != string.Empty) {
             this.button3.SetActive(true);
             this.button3.GetComponent<Button>().onClick.RemoveAllListeners();
-            this.button3.GetComponent<Image>().overrideSprite = Resources.Load<Sprite>("images/interface/button_hod_" + colour_list[int.Parse(layoutObject.links[7].ToString())]);
+            this.button3.GetComponent<Image>().overrideSprite = Resources.Load<Sprite>("images/interface/button_hod_" + colour_list[int.Parse(layoutObject.links[7])]);
             this.button3_text.GetComponent<TextMeshProUGUI>().text = layoutObject.links[6];
             this.button3.GetComponent<Button>().onClick.AddListener(delegate {
-                this.button3.GetComponent<talkToServer>().downloadUrl(layoutObject.links[8].ToString());
+                this.button3.GetComponent<talkToServer>().downloadUrl(layoutObject.links[8]);
             });
         } else {
             this.button3.SetActive(false);
@@ -364,9 +364,9 @@ public class directorContentRL: MonoBehaviour {
         if (layoutObject.links[0] != string.Empty) {
             this.button1.SetActive(true);
             this.button1_text.GetComponent<TextMeshProUGUI>().text = layoutObject.links[0];
-            this.button1.GetComponent<Image>().overrideSprite = Resources.Load<Sprite>("images/interface/button_hod_" + colour_list[int.Parse(layoutObject.links[1].ToString())]);
+            this.button1.GetComponent<Image>().overrideSprite = Resources.Load<Sprite>("images/interface/button_hod_" + colour_list[int.Parse(layoutObject.links[1])]);
             this.button1.GetComponent<Button>().onClick.AddListener(delegate {
-                this.button1.GetComponent<talkToServer>().downloadUrl(layoutObject.links[2].ToString());
+                this.button1.GetComponent<talkToServer>().downloadUrl(layoutObject.links[2]);
             });
         } else {
             this.button1.SetActive(false);
@@ -375,9 +375,9 @@ public class directorContentRL: MonoBehaviour {
         if ((layoutObject.links.Count) > 3) {
             this.button2.SetActive(true);
             this.button2_text.GetComponent<TextMeshProUGUI>().text = layoutObject.links[3];
-            this.button2.GetComponent<Image>().overrideSprite = Resources.Load<Sprite>("images/interface/button_hod_" + colour_list[int.Parse(layoutObject.links[4].ToString())]);
+            this.button2.GetComponent<Image>().overrideSprite = Resources.Load<Sprite>("images/interface/button_hod_" + colour_list[int.Parse(layoutObject.links[4])]);
             this.button2.GetComponent<Button>().onClick.AddListener(delegate {
-                this.button1.GetComponent<talkToServer>().downloadUrl(layoutObject.links[5].ToString());
+                this.button1.GetComponent<talkToServer>().downloadUrl(layoutObject.links[5]);
             });
         } else {
             this.button2.SetActive(false);
@@ -399,7 +399,7 @@ public class directorContentRL: MonoBehaviour {
             this.button1.SetActive(true);
             this.button1.GetComponent<Button>().onClick.RemoveAllListeners();
             this.button1.GetComponent<Button>().onClick.AddListener(delegate {
-                this.button1.GetComponent<talkToServer>().downloadUrl(layoutObject.links[0].ToString());
+                this.button1.GetComponent<talkToServer>().downloadUrl(layoutObject.links[0]);
             });
         } else {
             this.button1.SetActive(false);
@@ -414,7 +414,7 @@ public class directorContentRL: MonoBehaviour {
         if (layoutObject.links[0] != string.Empty) {
             this.button1.SetActive(true);
             this.button1.GetComponent<Button>().onClick.AddListener(delegate {
-                this.button1.GetComponent<talkToServer>().downloadUrl(layoutObject.links[0].ToString());
+                this.button1.GetComponent<talkToServer>().downloadUrl(layoutObject.links[0]);
             });
         } else {
             this.button1.SetActive(false);
@@ -453,19 +453,19 @@ public class directorContentRL: MonoBehaviour {
         if (layoutObject.links[0] != string.Empty) {
             Debug.Log("override magic school links");
             this.button1.GetComponent<Button>().onClick.AddListener(delegate {
-                this.button1.GetComponent<talkToServer>().downloadUrl(layoutObject.links[0].ToString() + "&s=1");
+                this.button1.GetComponent<talkToServer>().downloadUrl(layoutObject.links[0] + "&s=1");
             });
             this.button2.GetComponent<Button>().onClick.AddListener(delegate {
-                this.button2.GetComponent<talkToServer>().downloadUrl(layoutObject.links[0].ToString() + "&s=2");
+                this.button2.GetComponent<talkToServer>().downloadUrl(layoutObject.links[0] + "&s=2");
             });
             this.button3.GetComponent<Button>().onClick.AddListener(delegate {
-                this.button3.GetComponent<talkToServer>().downloadUrl(layoutObject.links[0].ToString() + "&s=3");
+                this.button3.GetComponent<talkToServer>().downloadUrl(layoutObject.links[0] + "&s=3");
             });
             this.button4.GetComponent<Button>().onClick.AddListener(delegate {
-                this.button4.GetComponent<talkToServer>().downloadUrl(layoutObject.links[0].ToString() + "&s=4");
+                this.button4.GetComponent<talkToServer>().downloadUrl(layoutObject.links[0] + "&s=4");
             });
             this.button5.GetComponent<Button>().onClick.AddListener(delegate {
-                this.button5.GetComponent<talkToServer>().downloadUrl(layoutObject.links[0].ToString() + "&s=5");
+                this.button5.GetComponent<talkToServer>().downloadUrl(layoutObject.links[0] + "&s=5");
             });
         } else {
             this.button1.GetComponent<Button>().onClick.AddListener(delegate {
@@ -492,16 +492,16 @@ public class directorContentRL: MonoBehaviour {
         this.button3.GetComponent<Button>().onClick.RemoveAllListeners();
         this.button4.GetComponent<Button>().onClick.RemoveAllListeners();
         this.button1.GetComponent<Button>().onClick.AddListener(delegate {
-            this.button1.GetComponent<talkToServer>().downloadUrl(layoutObject.links[0].ToString() + string.Empty);
+            this.button1.GetComponent<talkToServer>().downloadUrl(layoutObject.links[0]);
         });
         this.button2.GetComponent<Button>().onClick.AddListener(delegate {
-            this.button2.GetComponent<talkToServer>().downloadUrl(layoutObject.links[1].ToString() + string.Empty);
+            this.button2.GetComponent<talkToServer>().downloadUrl(layoutObject.links[1]);
         });
         this.button3.GetComponent<Button>().onClick.AddListener(delegate {
-            this.button3.GetComponent<talkToServer>().downloadUrl(layoutObject.links[2].ToString() + string.Empty);
+            this.button3.GetComponent<talkToServer>().downloadUrl(layoutObject.links[2]);
         });
         this.button4.GetComponent<Button>().onClick.AddListener(delegate {
-            this.button4.GetComponent<talkToServer>().downloadUrl(layoutObject.links[3].ToString() + string.Empty);
+            this.button4.GetComponent<talkToServer>().downloadUrl(layoutObject.links[3]);
         });
     }
     public void populate_empty(JNLayoutObject layoutObject) {
@@ -531,7 +531,7 @@ public class directorContentRL: MonoBehaviour {
         this.icon.GetComponent<Image>().overrideSprite = Resources.Load<Sprite>("images/icons/" + layoutObject.icons[0]);
         this.button1.GetComponent<Button>().onClick.RemoveAllListeners();
         this.button1.GetComponent<Button>().onClick.AddListener(delegate {
-            this.button1.GetComponent<talkToServer>().downloadUrl(layoutObject.links[0].ToString());
+            this.button1.GetComponent<talkToServer>().downloadUrl(layoutObject.links[0]);
         });
         // AP
         int.TryParse(layoutObject.texts[0], out result);
@@ -577,7 +577,7 @@ public class directorContentRL: MonoBehaviour {
         // Attack button
         this.button1.GetComponent<Button>().onClick.RemoveAllListeners();
         this.button1.GetComponent<Button>().onClick.AddListener(delegate {
-            this.button1.GetComponent<talkToServer>().downloadUrl(layoutObject.links[2].ToString());
+            this.button1.GetComponent<talkToServer>().downloadUrl(layoutObject.links[2]);
         });
         this.button1_text.GetComponent<TextMeshProUGUI>().SetText(layoutObject.links[1], 1);
         if (layoutObject.links[0] == "a") {
@@ -593,7 +593,7 @@ public class directorContentRL: MonoBehaviour {
         }
         this.button2.GetComponent<Button>().onClick.RemoveAllListeners();
         this.button2.GetComponent<Button>().onClick.AddListener(delegate {
-            this.button2.GetComponent<talkToServer>().downloadUrl(layoutObject.links[5].ToString());
+            this.button2.GetComponent<talkToServer>().downloadUrl(layoutObject.links[5]);
         });
         this.button2_text.GetComponent<TextMeshProUGUI>().SetText(layoutObject.links[4], 1);
         // Gold button
@@ -604,7 +604,7 @@ public class directorContentRL: MonoBehaviour {
         }
         this.button3.GetComponent<Button>().onClick.RemoveAllListeners();
         this.button3.GetComponent<Button>().onClick.AddListener(delegate {
-            this.button3.GetComponent<talkToServer>().downloadUrl(layoutObject.links[8].ToString());
+            this.button3.GetComponent<talkToServer>().downloadUrl(layoutObject.links[8]);
         });
         this.button3_text.GetComponent<TextMeshProUGUI>().SetText(layoutObject.links[7], 1);
         this.title.GetComponent<TextMeshProUGUI>().SetText(layoutObject.texts[1], 0);
@@ -707,11 +707,11 @@ public class directorContentRL: MonoBehaviour {
             button2.SetActive(true);
             button1.GetComponent<Button>().onClick.RemoveAllListeners();
             this.button1.GetComponent<Button>().onClick.AddListener(delegate {
-                this.button1.GetComponent<talkToServer>().downloadUrl(layoutObject.links[2].ToString());
+                this.button1.GetComponent<talkToServer>().downloadUrl(layoutObject.links[2]);
             });
             button2.GetComponent<Button>().onClick.RemoveAllListeners();
             this.button2.GetComponent<Button>().onClick.AddListener(delegate {
-                this.button2.GetComponent<talkToServer>().downloadUrl(layoutObject.links[5].ToString());
+                this.button2.GetComponent<talkToServer>().downloadUrl(layoutObject.links[5]);
             });
             button1_text.GetComponent<TextMeshProUGUI>().text = layoutObject.links[0];
             button2_text.GetComponent<TextMeshProUGUI>().text = layoutObject.links[3];
@@ -751,7 +751,7 @@ public class directorContentRL: MonoBehaviour {
             }
             button3.GetComponent<Button>().onClick.RemoveAllListeners();
             this.button3.GetComponent<Button>().onClick.AddListener(delegate {
-                this.button3.GetComponent<talkToServer>().downloadUrl(layoutObject.links[6].ToString() + this.slider.GetComponent<sliderController>().hiddenValue);
+                this.button3.GetComponent<talkToServer>().downloadUrl(layoutObject.links[6] + this.slider.GetComponent<sliderController>().hiddenValue);
             });
         } else {
             this.slider.SetActive(false);

@@ -39,7 +39,7 @@ public class directorTopBar : MonoBehaviour
     void Awake()
     {
 
-        default_home = new List<string>(); ;
+        default_home = new List<string>();
         default_home.Add("messages.php");
         default_home.Add("events.php");
         default_home.Add("temple.php");
@@ -281,125 +281,121 @@ public class directorTopBar : MonoBehaviour
 
     IEnumerator rotateColors()
     {
-        yield return new WaitForSeconds(animateDelay);
-
-        if (active == true)
+        while (true)
         {
-            Color tab_color1 = new Color();
-            Color tab_color2 = new Color();
+            yield return new WaitForSeconds(animateDelay);
 
-            if(tab_colors[1] == 2)
+            if (active == true)
             {
-                tab_color1 = tab_text_1.GetComponent<TextMeshProUGUI>().colorGradient.topLeft;
-                tab_color2 = tab_text_1.GetComponent<TextMeshProUGUI>().colorGradient.bottomLeft;
-                rotate_colors = true;
-            }
-            else if (tab_colors[2] == 2)
-            {
-                tab_color1 = tab_text_2.GetComponent<TextMeshProUGUI>().colorGradient.topLeft;
-                tab_color2 = tab_text_2.GetComponent<TextMeshProUGUI>().colorGradient.bottomLeft;
-                rotate_colors = true;
-            }
-            else if (tab_colors[3] == 2)
-            {
-                tab_color1 = tab_text_3.GetComponent<TextMeshProUGUI>().colorGradient.topLeft;
-                tab_color2 = tab_text_3.GetComponent<TextMeshProUGUI>().colorGradient.bottomLeft;
-                rotate_colors = true;
-            }
-            else if (tab_colors[4] == 2)
-            {
-                tab_color1 = tab_text_4.GetComponent<TextMeshProUGUI>().colorGradient.topLeft;
-                tab_color2 = tab_text_4.GetComponent<TextMeshProUGUI>().colorGradient.bottomLeft;
-                rotate_colors = true;
-            }
-            else if (tab_colors[5] == 2)
-            {
-                tab_color1 = tab_text_5.GetComponent<TextMeshProUGUI>().colorGradient.topLeft;
-                tab_color2 = tab_text_5.GetComponent<TextMeshProUGUI>().colorGradient.bottomLeft;
-                rotate_colors = true;
-            }
+                Color tab_color1 = new Color();
+                Color tab_color2 = new Color();
 
-            if(rotate_colors == true)
-            {
-
-                if (tab_color1.a > 0.9f && animateDirection == 0)
+                if(tab_colors[1] == 2)
                 {
-                    tab_color1.a -= colorChangeSpeed;
-                    tab_color1.r -= colorChangeSpeed;
-                    tab_color1.g -= colorChangeSpeed;
-                    tab_color1.b -= colorChangeSpeed / 2;
-
-                    tab_color2.a -= colorChangeSpeed / 4;
-                    tab_color2.r -= colorChangeSpeed / 4;
-                    tab_color2.g -= colorChangeSpeed / 4;
-                    tab_color2.b -= colorChangeSpeed / 4;
+                    tab_color1 = tab_text_1.GetComponent<TextMeshProUGUI>().colorGradient.topLeft;
+                    tab_color2 = tab_text_1.GetComponent<TextMeshProUGUI>().colorGradient.bottomLeft;
+                    rotate_colors = true;
                 }
-                else if (tab_color1.a <= 0.9f && animateDirection == 0)
+                else if (tab_colors[2] == 2)
                 {
-                    tab_color1.a += colorChangeSpeed;
-                    tab_color1.r += colorChangeSpeed;
-                    tab_color1.g += colorChangeSpeed;
-                    tab_color1.b += colorChangeSpeed / 2;
-
-                    tab_color2.a += colorChangeSpeed / 4;
-                    tab_color2.r += colorChangeSpeed / 4;
-                    tab_color2.g += colorChangeSpeed / 4;
-                    tab_color2.b += colorChangeSpeed / 4;
-
-                    animateDirection = 1;
+                    tab_color1 = tab_text_2.GetComponent<TextMeshProUGUI>().colorGradient.topLeft;
+                    tab_color2 = tab_text_2.GetComponent<TextMeshProUGUI>().colorGradient.bottomLeft;
+                    rotate_colors = true;
                 }
-                else if (tab_color1.a < 1.5f && animateDirection == 1)
+                else if (tab_colors[3] == 2)
                 {
-                    tab_color1.a += colorChangeSpeed;
-                    tab_color1.r += colorChangeSpeed;
-                    tab_color1.g += colorChangeSpeed;
-                    tab_color1.b += colorChangeSpeed / 2;
-
-                    tab_color2.a += colorChangeSpeed / 4;
-                    tab_color2.r += colorChangeSpeed / 4;
-                    tab_color2.g += colorChangeSpeed / 4;
-                    tab_color2.b += colorChangeSpeed / 4;
+                    tab_color1 = tab_text_3.GetComponent<TextMeshProUGUI>().colorGradient.topLeft;
+                    tab_color2 = tab_text_3.GetComponent<TextMeshProUGUI>().colorGradient.bottomLeft;
+                    rotate_colors = true;
                 }
-                else if (tab_color1.a >= 1.5f && animateDirection == 1)
+                else if (tab_colors[4] == 2)
                 {
-                    tab_color1.a -= colorChangeSpeed;
-                    tab_color1.r -= colorChangeSpeed;
-                    tab_color1.g -= colorChangeSpeed;
-                    tab_color1.b -= colorChangeSpeed / 2;
-
-                    tab_color2.a -= colorChangeSpeed / 4;
-                    tab_color2.r -= colorChangeSpeed / 4;
-                    tab_color2.g -= colorChangeSpeed / 4;
-                    tab_color2.b -= colorChangeSpeed / 4;
-
-                    animateDirection = 0;
+                    tab_color1 = tab_text_4.GetComponent<TextMeshProUGUI>().colorGradient.topLeft;
+                    tab_color2 = tab_text_4.GetComponent<TextMeshProUGUI>().colorGradient.bottomLeft;
+                    rotate_colors = true;
                 }
+                else if (tab_colors[5] == 2)
+                {
+                    tab_color1 = tab_text_5.GetComponent<TextMeshProUGUI>().colorGradient.topLeft;
+                    tab_color2 = tab_text_5.GetComponent<TextMeshProUGUI>().colorGradient.bottomLeft;
+                    rotate_colors = true;
+                }
+
+                if(rotate_colors == true)
+                {
+
+                    if (tab_color1.a > 0.9f && animateDirection == 0)
+                    {
+                        tab_color1.a -= colorChangeSpeed;
+                        tab_color1.r -= colorChangeSpeed;
+                        tab_color1.g -= colorChangeSpeed;
+                        tab_color1.b -= colorChangeSpeed / 2;
+
+                        tab_color2.a -= colorChangeSpeed / 4;
+                        tab_color2.r -= colorChangeSpeed / 4;
+                        tab_color2.g -= colorChangeSpeed / 4;
+                        tab_color2.b -= colorChangeSpeed / 4;
+                    }
+                    else if (tab_color1.a <= 0.9f && animateDirection == 0)
+                    {
+                        tab_color1.a += colorChangeSpeed;
+                        tab_color1.r += colorChangeSpeed;
+                        tab_color1.g += colorChangeSpeed;
+                        tab_color1.b += colorChangeSpeed / 2;
+
+                        tab_color2.a += colorChangeSpeed / 4;
+                        tab_color2.r += colorChangeSpeed / 4;
+                        tab_color2.g += colorChangeSpeed / 4;
+                        tab_color2.b += colorChangeSpeed / 4;
+
+                        animateDirection = 1;
+                    }
+                    else if (tab_color1.a < 1.5f && animateDirection == 1)
+                    {
+                        tab_color1.a += colorChangeSpeed;
+                        tab_color1.r += colorChangeSpeed;
+                        tab_color1.g += colorChangeSpeed;
+                        tab_color1.b += colorChangeSpeed / 2;
+
+                        tab_color2.a += colorChangeSpeed / 4;
+                        tab_color2.r += colorChangeSpeed / 4;
+                        tab_color2.g += colorChangeSpeed / 4;
+                        tab_color2.b += colorChangeSpeed / 4;
+                    }
+                    else if (tab_color1.a >= 1.5f && animateDirection == 1)
+                    {
+                        tab_color1.a -= colorChangeSpeed;
+                        tab_color1.r -= colorChangeSpeed;
+                        tab_color1.g -= colorChangeSpeed;
+                        tab_color1.b -= colorChangeSpeed / 2;
+
+                        tab_color2.a -= colorChangeSpeed / 4;
+                        tab_color2.r -= colorChangeSpeed / 4;
+                        tab_color2.g -= colorChangeSpeed / 4;
+                        tab_color2.b -= colorChangeSpeed / 4;
+
+                        animateDirection = 0;
+                    }
+                }
+
+                VertexGradient newColor = new VertexGradient(
+                tab_color1, tab_color1, tab_color2, tab_color2);
+
+                if (tab_colors[1] == 2)
+                    tab_text_1.GetComponent<TextMeshProUGUI>().colorGradient = newColor;
+
+                if (tab_colors[2] == 2)
+                    tab_text_2.GetComponent<TextMeshProUGUI>().colorGradient = newColor;
+
+                if (tab_colors[3] == 2)
+                    tab_text_3.GetComponent<TextMeshProUGUI>().colorGradient = newColor;
+
+                if (tab_colors[4] == 2)
+                    tab_text_4.GetComponent<TextMeshProUGUI>().colorGradient = newColor;
+
+                if (tab_colors[5] == 2)
+                    tab_text_5.GetComponent<TextMeshProUGUI>().colorGradient = newColor;
             }
-
-            VertexGradient newColor = new VertexGradient(
-            tab_color1, tab_color1, tab_color2, tab_color2);
-
-            if (tab_colors[1] == 2)
-                tab_text_1.GetComponent<TextMeshProUGUI>().colorGradient = newColor;
-
-            if (tab_colors[2] == 2)
-                tab_text_2.GetComponent<TextMeshProUGUI>().colorGradient = newColor;
-
-            if (tab_colors[3] == 2)
-                tab_text_3.GetComponent<TextMeshProUGUI>().colorGradient = newColor;
-
-            if (tab_colors[4] == 2)
-                tab_text_4.GetComponent<TextMeshProUGUI>().colorGradient = newColor;
-
-            if (tab_colors[5] == 2)
-                tab_text_5.GetComponent<TextMeshProUGUI>().colorGradient = newColor;
         }
-
-        StartCoroutine(rotateColors());
-    }
-
-    void Update()
-    {
-
     }
 }

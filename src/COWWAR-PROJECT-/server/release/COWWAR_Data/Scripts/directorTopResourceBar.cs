@@ -17,7 +17,7 @@ public class directorTopResourceBar : MonoBehaviour
     public void populate_resource_bar(List<string> resource_bar)
     {
 
-        champion_icon.GetComponent<Image>().overrideSprite = Resources.Load<Sprite>(watcherClasses.dict.Icons[System.Int32.Parse(resource_bar[0])]); ;
+        champion_icon.GetComponent<Image>().overrideSprite = Resources.Load<Sprite>(watcherClasses.dict.Icons[System.Int32.Parse(resource_bar[0])]);
         float final = ((float)(System.Int32.Parse(resource_bar[1])) / 100);
         champion_spirit.GetComponent<Image>().fillAmount = final;
         gold.GetComponent<TextMeshProUGUI>().SetText(resource_bar[2]);

@@ -102,7 +102,7 @@ public class sliderController : MonoBehaviour
             }
             else
             {
-                input_field.GetComponent<InputField>().text = inputValue.ToString();
+                input_field.GetComponent<InputField>().text = inputValue;
                 hiddenValue = System.Int32.Parse(inputValue);
             }
 

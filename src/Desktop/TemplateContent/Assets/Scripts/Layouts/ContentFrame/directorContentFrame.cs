@@ -66,7 +66,7 @@ public class directorContentFrame : MonoBehaviour
         slider.GetComponent<sliderController> ().sliderCheckpoint = int.Parse (layoutObject.texts [5]) + int.Parse (layoutObject.texts [7]);
         slider.GetComponent<sliderController> ().sliderMax = int.Parse (layoutObject.texts [6]);
         if (int.Parse (layoutObject.texts [7]) > 0) {
-            tmpFloat = (float)System.Convert.ToSingle (layoutObject.texts [7]) / slider.GetComponent<sliderController> ().sliderMax;
+            tmpFloat = System.Convert.ToSingle (layoutObject.texts [7]) / slider.GetComponent<sliderController> ().sliderMax;
         }
         slider.GetComponent<Slider>().value = tmpFloat;
         input_field.GetComponent<InputField> ().text = layoutObject.texts [7];
@@ -172,7 +172,7 @@ public class directorContentFrame : MonoBehaviour
         slider.GetComponent<sliderController> ().sliderMax = int.Parse (layoutObject.texts [10]);
         
         if (int.Parse (layoutObject.texts [11]) > 0) {
-            tmpFloat = (float)System.Convert.ToSingle (layoutObject.texts [11]) / slider.GetComponent<sliderController> ().sliderMax;
+            tmpFloat = System.Convert.ToSingle (layoutObject.texts [11]) / slider.GetComponent<sliderController> ().sliderMax;
         } else {
             tmpFloat = 0;
         }
@@ -283,7 +283,7 @@ public class directorContentFrame : MonoBehaviour
 
         if (int.Parse(layoutObject.texts[11]) > 0)
         {
-            tmpFloat = (float)System.Convert.ToSingle(layoutObject.texts[11]) / slider.GetComponent<sliderController>().sliderMax;
+            tmpFloat = System.Convert.ToSingle(layoutObject.texts[11]) / slider.GetComponent<sliderController>().sliderMax;
         }
         else
         {
@@ -775,7 +775,7 @@ public class directorContentFrame : MonoBehaviour
         slider.GetComponent<sliderController>().sliderMax = int.Parse(layoutObject.texts[6]);
         if (int.Parse(layoutObject.texts[7]) > 0)
         {
-            tmpFloat = (float)System.Convert.ToSingle(layoutObject.texts[7]) / slider.GetComponent<sliderController>().sliderMax;
+            tmpFloat = System.Convert.ToSingle(layoutObject.texts[7]) / slider.GetComponent<sliderController>().sliderMax;
         }
         slider.GetComponent<Slider>().value = tmpFloat;
         input_field.GetComponent<InputField>().text = layoutObject.texts[7];

@@ -150,7 +150,6 @@ public class directorPopupMessage : MonoBehaviour
         }
 
 
-        new_x = 66;
         new_x = units2[unit_no];
 
         new_y = positions[row];
@@ -1311,27 +1310,23 @@ public class directorPopupMessage : MonoBehaviour
     IEnumerator animateEvent()
     {
       
-        if (progress_bar_fill + ((progress_bar_to_fill) / ((eventLength / animate_delay))) < 1)
+        while (progress_bar_fill + ((progress_bar_to_fill) / ((eventLength / animate_delay))) < 1)
         {
             progress_bar_fill = progress_bar_fill + ((progress_bar_to_fill) / ((eventLength / animate_delay)));
             progress_bar.GetComponent<directorMessageRow>().frame_icon.GetComponent<Image>().fillAmount = progress_bar_fill;
             yield return new WaitForSeconds(animate_delay);
-            StartCoroutine(animateEvent());
         }
-        else
+        if (progress_bar_fill != 1)
         {
-            if (progress_bar_fill != 1)
-            {
-                progress_bar_fill = 1;
-                progress_bar.GetComponent<directorMessageRow>().frame_icon.GetComponent<Image>().fillAmount = progress_bar_fill;
-            }
+            progress_bar_fill = 1;
+            progress_bar.GetComponent<directorMessageRow>().frame_icon.GetComponent<Image>().fillAmount = progress_bar_fill;
         }
     }
 
     IEnumerator processPanel()
     {
 
-        if (active_panel_element < msg_texts.Count)
+        while (active_panel_element < msg_texts.Count)
         {
 
 
@@ -1352,16 +1347,10 @@ public class directorPopupMessage : MonoBehaviour
 
             panel_y_offset = panel_y_offset + height + 5;
             active_panel_element++;
-
-
-            StartCoroutine(processPanel());
         }
-        else
+        if (msg_button_optional.activeSelf)
         {
-            if (msg_button_optional.activeSelf)
-            {
-                msg_button_optional.SetActive(false);
-            }
+            msg_button_optional.SetActive(false);
         }
     }
 }
