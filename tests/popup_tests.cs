@@ -57,7 +57,9 @@ public class popup_tests
 			Assert.Equal("/army_manage.php?a=4", g.sent);
 			g.click(armies[1].button);
 			Assert.Equal("/upgrade.php?u=5", g.sent);
-			Assert.Equal(3, report.msg_tile.GetComponentsInChildren<directorSimpleContent>().Count(u => u.textObject && text(u.textObject) != ""));
+			// the army preview's units (icon:count:row:units:number) sit in their row's places, as a battle's do
+			var preview = report.msg_tile.GetComponentsInChildren<directorSimpleContent>().Where(u => u.textObject && text(u.textObject) != "");
+			Assert.Equal(new[] { -50f, 50f, 0f }, preview.Select(u => u.transform.localPosition.x));
 		}
 		using (var g = new game("custom2.php"))
 		{

@@ -317,7 +317,7 @@ public class directorPopupMessage : MonoBehaviour
 
                     populate_preview_unit(bg, unit[0], unit[1]);
 
-                    bg.transform.localPosition = calculate_unit_position(int.Parse(unit[2]), int.Parse(unit[4]), int.Parse(unit[3]));
+                    bg.transform.localPosition = calculate_unit_position(int.Parse(unit[2]), int.Parse(unit[3]), int.Parse(unit[4]));
                 }
                 unit_panel.transform.localScale = new Vector3(1, 1, 1);
                 unit_panel.transform.localPosition = new Vector2(0, rowOffset * -1);
